@@ -20,7 +20,7 @@ namespace Falling
         {
             Engine.BackgroundColor = Color.Black;
             Debug.WriteLine(Engine.GameScreens.Count.ToString());
-            Serializer.Load("Content\\FallingCredits.lar");
+            Serializer.Load(System.IO.Path.Combine(Microsoft.Xna.Framework.Storage.StorageContainer.TitleLocation, "Content", "FallingCredits.lar"));
             new Screen_Back(this);
             Debug.WriteLine(Engine.GameScreens["editorScreen"].Components[2].GetType().ToString());
 

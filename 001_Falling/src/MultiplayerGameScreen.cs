@@ -8,6 +8,7 @@ using Microsoft.Xna.Framework.Media;
 using JigLibX.Geometry;
 using JigLibX.Collision;
 using JigLibX.Physics;
+using Microsoft.Xna.Framework.GamerServices;
 using SyvaTo;
 
 namespace Falling
@@ -154,6 +155,20 @@ namespace Falling
         }
     
         /// <summary>
+        /// Takes the pad's player out of the round once: DieSound plays, and Update removes its
+        /// avatar and body. The last player left is never taken out, so it wins the round.
+        /// </summary>
+        private void TakeOut(PlayerIndex index)
+        {
+            AvatarPlayer player = this.Players.Find(p => p.Index == index);
+            if (player != null && this.Players.Count > 1)
+            {
+                DieSound.Play();
+                this.Players.Remove(player);
+            }
+        }
+
+        /// <summary>
         /// Collision callback for the first player. It returns true in every branch, so the physics
         /// still treats spike and floor hits as solid contacts.
         /// </summary>
@@ -162,80 +177,70 @@ namespace Falling
             // skin1 is the other body in the contact, so it is compared against the killer skins.
             if (skin1.Equals(this.UpKiller.PhysicsObject.CollisionSkin))
             {
-                DieSound.Play();
-                // Removes whatever entry sits at index 0 at that moment. The list shrinks, so the
-                // indices of later entries shift.
-                this.Players.Remove(this.Players[0]);
+                TakeOut(PlayerIndex.One);
                 return true;
 
             }
             else if (skin1.Equals(this.DownKiller.PhysicsObject.CollisionSkin))
             {
-                DieSound.Play();
-                this.Players.Remove(this.Players[0]);
+                TakeOut(PlayerIndex.One);
                 return true;
             }
             else
                 return true;
         }
         /// <summary>
-        /// Same rules as CollisionOne, applied to list index 1.
+        /// Same rules as CollisionOne, for the second player.
         /// </summary>
         private bool CollisionTwo(CollisionSkin skin0, CollisionSkin skin1)
         {
             if (skin1.Equals(this.UpKiller.PhysicsObject.CollisionSkin))
             {
-                DieSound.Play();
-                this.Players.Remove(this.Players[1]);
+                TakeOut(PlayerIndex.Two);
                 return true;
 
             }
             else if (skin1.Equals(this.DownKiller.PhysicsObject.CollisionSkin))
             {
-                DieSound.Play();
-                this.Players.Remove(this.Players[1]);
+                TakeOut(PlayerIndex.Two);
                 return true;
             }
             else
                 return true;
         }
         /// <summary>
-        /// Same rules as CollisionOne, applied to list index 2.
+        /// Same rules as CollisionOne, for the third player.
         /// </summary>
         private bool CollisionThree(CollisionSkin skin0, CollisionSkin skin1)
         {
             if (skin1.Equals(this.UpKiller.PhysicsObject.CollisionSkin))
             {
-                DieSound.Play();
-                this.Players.Remove(this.Players[2]);
+                TakeOut(PlayerIndex.Three);
                 return true;
 
             }
             else if (skin1.Equals(this.DownKiller.PhysicsObject.CollisionSkin))
             {
-                DieSound.Play();
-                this.Players.Remove(this.Players[2]);
+                TakeOut(PlayerIndex.Three);
                 return true;
             }
             else
                 return true;
         }
         /// <summary>
-        /// Same rules as CollisionOne, applied to list index 3.
+        /// Same rules as CollisionOne, for the fourth player.
         /// </summary>
         private bool CollisionFour(CollisionSkin skin0, CollisionSkin skin1)
         {
             if (skin1.Equals(this.UpKiller.PhysicsObject.CollisionSkin))
             {
-                DieSound.Play();
-                this.Players.Remove(this.Players[3]);
+                TakeOut(PlayerIndex.Four);
                 return true;
 
             }
             else if (skin1.Equals(this.DownKiller.PhysicsObject.CollisionSkin))
             {
-                DieSound.Play();
-                this.Players.Remove(this.Players[3]);
+                TakeOut(PlayerIndex.Four);
                 return true;
             }
             else
@@ -335,6 +340,95 @@ namespace Falling
                 }
             }
         }
+        public override void Update()
+        {
+            PlayerIndex index;
+            if (!Started)
+            {
+                if (Engine.Input.IsAnyNewButtonPress(Buttons.Start, out index))
+                {
+                    Started = true;
+                    Initialize();
+                    MediaPlayer.Play(GameSystem.GameSong);
+                }
+            }
+            else
+            {
+                // The same descent as NormalGameScreen: velocity units a 60th of a second.
+                Time = (float)Engine.GameTime.ElapsedGameTime.TotalSeconds * 60;
+                Vector3 Down = new Vector3(0, velocity * Time, 0);
+                Camera.Position -= Down;
+                Camera.Target -= Down;
+                UpKiller.PhysicsObject.Position -= Down;
+                DownKiller.PhysicsObject.Position -= Down;
+                LeftWall.PhysicsObject.Position -= Down;
+                RightWall.PhysicsObject.Position -= Down;
+
+                if (LastBoxPosition.Y > Camera.Position.Y - 30)
+                {
+                    level++;
+                    CriarBlocos(level);
+                }
+
+                foreach (PhysicActor Block in ActualBlocks)
+                {
+                    if (Block.PhysicsObject.Position.Y > Camera.Position.Y + 20)
+                    {
+                        Deleting.Add(Block);
+                    }
+                }
+                foreach (PhysicActor Block in Deleting)
+                {
+                    ActualBlocks.Remove(Block);
+                    Block.DisableComponent();
+                }
+                Deleting.Clear();
+            }
+
+            base.Update();
+
+            // Players taken out by the collision callbacks leave the screen and the physics.
+            foreach (Component Component in new List<Component>(this.Components))
+            {
+                AvatarPlayer Player = Component as AvatarPlayer;
+                if (Player != null && !this.Players.Contains(Player))
+                {
+                    Player.PhysicsObject.DisableObject();
+                    Player.DisableComponent();
+                }
+            }
+
+            if (Started && this.Players.Count == 1)
+            {
+                index = this.Players[0].Index;
+                WinnerName = "Player " + ((int)index + 1);
+                if (Gamer.SignedInGamers[index] != null)
+                {
+                    WinnerName = Gamer.SignedInGamers[index].Gamertag;
+                }
+                MediaPlayer.Stop();
+                Engine.Services.RemoveService(typeof(Camera));
+                this.Disable();
+                if (GameSystem.SaveHighScore(new HighScore(WinnerName, (int)-Camera.Position.Y)))
+                {
+                    new GotHighScoreMulti(WinnerName);
+                }
+                else
+                {
+                    new NoHighScoreMulti(WinnerName);
+                }
+            }
+        }
+
+        public override void Draw()
+        {
+            base.Draw();
+            if (Started)
+            {
+                Engine.DrawString((int)-Camera.Position.Y + " Meters", new Vector2(900, 30));
+            }
+        }
+
         public override void OverrideUpDraw()
         {
             foreach (AvatarPlayer player in Players)

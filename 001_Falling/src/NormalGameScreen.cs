@@ -61,7 +61,8 @@ namespace Falling
         bool Started = false;
 
         /// <summary>
-        /// Starts at 0.05; velocity and level are not changed in this file.
+        /// Units the camera and killers go down in a 60th of a second; it starts at 0.05 and is
+        /// not changed in this file. level goes up by one with each new batch of blocks.
         /// </summary>
         private float velocity = 0.05f;
         
@@ -99,9 +100,16 @@ namespace Falling
 
         #endregion
 
+        /// <summary>
+        /// Depth of the run in meters (units the camera went down).
+        /// </summary>
+        int meters = 0;
+
         public NormalGameScreen()
             : base("NormalGameScreen")
         {
+            // Start begins the run here, so it only pauses once the run has started.
+            Engine.CanPause = false;
             LoadContent();
         }
 
@@ -309,6 +317,120 @@ namespace Falling
                     // lowest one, so the next batch continues below it.
                     LastBoxPosition = Block.PhysicsObject.Position;
                 }
+            }
+        }
+
+        public override void Update()
+        {
+            PlayerIndex index;
+            TrialMode = Guide.IsTrialMode;
+
+            if (!Started)
+            {
+                if (Engine.Input.IsAnyNewButtonPress(Buttons.Start, out index))
+                {
+                    Started = true;
+                    Start_Button.DisableComponent();
+                    Instructions_Button.DisableComponent();
+                    Move = new Input_NormalGame(Player);
+                    MediaPlayer.Play(GameSystem.GameSong);
+                    Engine.CanPause = true;
+                }
+                else if (Engine.Input.IsAnyNewButtonPress(Buttons.Back, out index))
+                {
+                    GameSystem.Selected.Play();
+                    Engine.Services.RemoveService(typeof(Camera));
+                    this.Disable();
+                    new InstructionsScreen();
+                    return;
+                }
+            }
+            else
+            {
+                // Time is this frame's length in 60ths of a second, so the descent keeps its
+                // speed at any frame rate.
+                Time = (float)Engine.GameTime.ElapsedGameTime.TotalSeconds * 60;
+                Vector3 Down = new Vector3(0, velocity * Time, 0);
+                Camera.Position -= Down;
+                Camera.Target -= Down;
+                UpKiller.PhysicsObject.Position -= Down;
+                DownKiller.PhysicsObject.Position -= Down;
+                LeftWall.PhysicsObject.Position -= Down;
+                RightWall.PhysicsObject.Position -= Down;
+                meters = (int)-Camera.Position.Y;
+
+                // The next batch is made while the last one is still 30 units below the camera.
+                if (LastBoxPosition.Y > Camera.Position.Y - 30)
+                {
+                    level++;
+                    CriarBlocos(level);
+                }
+
+                // Blocks above the spikes can't be reached again.
+                foreach (PhysicActor Block in ActualBlocks)
+                {
+                    if (Block.PhysicsObject.Position.Y > Camera.Position.Y + 20)
+                    {
+                        Deleting.Add(Block);
+                    }
+                }
+                foreach (PhysicActor Block in Deleting)
+                {
+                    ActualBlocks.Remove(Block);
+                    Block.DisableComponent();
+                }
+                Deleting.Clear();
+
+                // Energy fills by one a frame up to 100; X spends 2 a frame to push the avatar up.
+                if (Engine.Input.IsButtonHold(Buttons.X, Engine.Index, out index) && boost >= 2)
+                {
+                    boost -= 2;
+                    Player.PhysicsObject.Body.Velocity += new Vector3(0, 0.5f, 0);
+                }
+                else if (boost < 100)
+                {
+                    boost++;
+                }
+            }
+
+            base.Update();
+            if (Started && Environment.GetEnvironmentVariable("FRDEBUG") != null) Console.Error.WriteLine("DBG " + meters + " cam " + Camera.Position.Y + " p " + Player.PhysicsObject.Position + " v " + Player.PhysicsObject.Body.Velocity + " dead " + Dead);
+
+            if (Dead || (TrialMode && meters >= 100))
+            {
+                if (Dead && !SoundPlayed)
+                {
+                    DieSound.Play();
+                    SoundPlayed = true;
+                }
+                MediaPlayer.Stop();
+                Engine.CanPause = false;
+                Engine.Services.RemoveService(typeof(Camera));
+                this.Disable();
+                if (!Dead)
+                {
+                    new EndTrial();
+                }
+                else if (GameSystem.SaveHighScore(new HighScore(GameSystem.GamerTag, meters)))
+                {
+                    new GotHighScore();
+                }
+                else
+                {
+                    new GameOverScreen();
+                }
+            }
+        }
+
+        public override void Draw()
+        {
+            base.Draw();
+            if (Started)
+            {
+                Engine.DrawString(meters + " Meters", new Vector2(900, 30));
+                Engine.SpriteBatch.Begin();
+                Engine.SpriteBatch.Draw(mHealthBar, new Rectangle(50, 650, boost * 3, 30), Color.White);
+                Engine.SpriteBatch.End();
             }
         }
 

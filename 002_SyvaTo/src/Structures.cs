@@ -35,5 +35,10 @@ namespace SyvaTo
     {
         LeftDown,
         RightDown,
+        Left,
+        Right,
+        Top,
+        Bottom,
+        MiddleLeft,
     }
 }

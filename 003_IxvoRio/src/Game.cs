@@ -168,6 +168,7 @@ namespace IxvoRio
             content = new ContentManager(Services);
             content.RootDirectory = "Content";
             graphics = new GraphicsDeviceManager(this);
+            Components.Add(new GfxManager(this, graphics));
             renderDevice = GameProperties.RENDERDEVICE.SCREEN;
 
 

@@ -174,6 +174,15 @@ namespace IxvoRio
             CAT2,
             CAT
         }
+
+        /// <summary>
+        /// The held item is an int (Game.ActiveItem): NONE when nothing is held, 1 to 4 for the
+        /// items that Game.shotItem fires.
+        /// </summary>
+        public static class ITEMS
+        {
+            public const int NONE = 0;
+        }
         #endregion
 
 

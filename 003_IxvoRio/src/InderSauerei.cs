@@ -4,7 +4,7 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
-using GameProperties;
+using static IxvoRio.GameProperties;
 using JigLibX.Physics;
 using JigLibX.Geometry;
 
@@ -100,7 +100,7 @@ namespace IxvoRio
             {
                 // In this branch every mesh effect must still be a BasicEffect. The other branch
                 // replaces the effects with the shader.
-                if (!GameProperties.GameProperties.Instance.FIXED_FUNCTION_ACTIVE) //Falls nicht Fixed-Function
+                if (!GameProperties.Instance.FIXED_FUNCTION_ACTIVE) //Falls nicht Fixed-Function
                 {
                     //einstellen der BasicEffects
                     foreach (BasicEffect effect in mesh.Effects)

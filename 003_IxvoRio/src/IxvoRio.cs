@@ -1,7 +1,7 @@
 namespace IxvoRio
 {
 #if WINDOWS || XBOX
-    static class IxvoRio
+    static class Program
     {
         /// <summary>
         /// The main entry point for the application.

@@ -7,7 +7,7 @@ using JigLibX.Math;
 using JigLibX.Geometry;
 using JigLibX.Physics;
 using JigLibX.Collision;
-using GameProperties;
+using static IxvoRio.GameProperties;
 
 
 namespace IxvoRio

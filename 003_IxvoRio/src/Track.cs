@@ -6,7 +6,7 @@ using JigLibX.Geometry;
 using JigLibX.Physics;
 using JigLibX.Collision;
 using JigLibX.Math;
-using GameProperties;
+using static IxvoRio.GameProperties;
 
 namespace IxvoRio
 {

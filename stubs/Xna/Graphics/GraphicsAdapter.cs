@@ -1,0 +1,54 @@
+// Stand-in for the XNA Framework 3.1: GraphicsAdapter and DisplayMode. It draws nothing. There is
+// one adapter with one display mode, 1280x720 Bgr32, and every format, multisample type and
+// depth/stencil pairing asked about is reported as supported.
+
+namespace Microsoft.Xna.Framework.Graphics
+{
+    public struct DisplayMode
+    {
+        internal DisplayMode(int width, int height, SurfaceFormat format)
+            : this()
+        {
+            Width = width;
+            Height = height;
+            Format = format;
+        }
+
+        public int Width { get; private set; }
+        public int Height { get; private set; }
+        public SurfaceFormat Format { get; private set; }
+    }
+
+    public sealed class GraphicsAdapter
+    {
+        static readonly GraphicsAdapter defaultAdapter = new GraphicsAdapter();
+        static readonly DisplayMode mode = new DisplayMode(1280, 720, SurfaceFormat.Bgr32);
+
+        GraphicsAdapter() { }
+
+        public static GraphicsAdapter DefaultAdapter { get { return defaultAdapter; } }
+
+        public DisplayMode CurrentDisplayMode { get { return mode; } }
+
+        public bool CheckDeviceMultiSampleType(DeviceType deviceType, SurfaceFormat surfaceFormat, bool isFullScreen, MultiSampleType sampleType, out int qualityLevels)
+        {
+            qualityLevels = 1;
+            return true;
+        }
+
+        public bool CheckDeviceFormat(DeviceType deviceType, SurfaceFormat adapterFormat, TextureUsage usage, QueryUsages queryUsages, ResourceType resourceType, SurfaceFormat checkFormat)
+        {
+            return true;
+        }
+
+        public bool CheckDeviceFormat(DeviceType deviceType, SurfaceFormat adapterFormat, TextureUsage usage, QueryUsages queryUsages, ResourceType resourceType, DepthFormat checkFormat)
+        {
+            return true;
+        }
+
+        public bool CheckDepthStencilMatch(DeviceType deviceType, SurfaceFormat adapterFormat, SurfaceFormat renderTargetFormat, DepthFormat depthStencilFormat)
+        {
+            return true;
+        }
+    }
+}
