@@ -15,7 +15,8 @@ namespace Falling
 {
     /// <summary>
     /// Play screen for up to four local players. Platforms, walls, spike ceiling and kill floor are
-    /// all immovable physics actors, and the players are the only bodies that move.
+    /// all immovable physics actors, and the players are the only bodies the physics moves; the
+    /// walls and killers are carried down with the camera.
     /// </summary>
     public class MultiplayerGameScreen : GameScreen
     {

@@ -61,8 +61,8 @@ namespace Falling
         bool Started = false;
 
         /// <summary>
-        /// Units the camera and killers go down in a 60th of a second; it starts at 0.05 and is
-        /// not changed in this file. level goes up by one with each new batch of blocks.
+        /// Units the camera, walls and killers go down in a 60th of a second; it starts at 0.05 and
+        /// is not changed in this file. level goes up by one with each new batch of blocks.
         /// </summary>
         private float velocity = 0.05f;
         
@@ -348,7 +348,7 @@ namespace Falling
             else
             {
                 // Time is this frame's length in 60ths of a second, so the descent keeps its
-                // speed at any frame rate.
+                // speed at any frame rate. The walls go down too, as they are only 25 units tall.
                 Time = (float)Engine.GameTime.ElapsedGameTime.TotalSeconds * 60;
                 Vector3 Down = new Vector3(0, velocity * Time, 0);
                 Camera.Position -= Down;
@@ -385,7 +385,7 @@ namespace Falling
                 if (Engine.Input.IsButtonHold(Buttons.X, Engine.Index, out index) && boost >= 2)
                 {
                     boost -= 2;
-                    Player.PhysicsObject.Body.Velocity += new Vector3(0, 0.5f, 0);
+                    Player.PhysicsObject.Body.Velocity += new Vector3(0, 0.3f, 0);
                 }
                 else if (boost < 100)
                 {
@@ -394,7 +394,6 @@ namespace Falling
             }
 
             base.Update();
-            if (Started && Environment.GetEnvironmentVariable("FRDEBUG") != null) Console.Error.WriteLine("DBG " + meters + " cam " + Camera.Position.Y + " p " + Player.PhysicsObject.Position + " v " + Player.PhysicsObject.Body.Velocity + " dead " + Dead);
 
             if (Dead || (TrialMode && meters >= 100))
             {

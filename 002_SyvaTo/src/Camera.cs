@@ -53,7 +53,7 @@ namespace SyvaTo
             this.Data.Data.Add(new Data("Camera.Target", this.Target));
             // Only the camera currently registered as the Camera service gets marked, so that
             // loading can restore it as the service.
-            if (Engine.Services.GetService<Camera>() == this)
+            if (Engine.Services.ContainsService(typeof(Camera)) && Engine.Services.GetService<Camera>() == this)
             {
                 this.Data.IsService = true;
             }

@@ -149,10 +149,7 @@ namespace SyvaTo
 
             }
 
-            // DPadDown is also listed here, so pressing it moves down and confirms in the same
-            // frame.
-            if (Engine.Input.IsNewKeyPress(Keys.Enter, PlayerIndex.One, out x) || Engine.Input.IsAnyNewButtonPress(Buttons.A, out x) ||
-                Engine.Input.IsAnyNewButtonPress(Buttons.DPadDown,out x))
+            if (Engine.Input.IsNewKeyPress(Keys.Enter, PlayerIndex.One, out x) || Engine.Input.IsAnyNewButtonPress(Buttons.A, out x))
             {
                 for(int i=0;i<this.MenuEntries.Count;i++){
                 if (i == this.selectedEntry)

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace XNAnimation
@@ -31,11 +32,15 @@ namespace XNAnimation
     }
 
     /// <summary>
-    /// Made by ContentManager.Load: a blank model with no skeleton bones and no clips.
+    /// Made by ContentManager.Load: a blank model (the content stand-in's placeholder) with no
+    /// skeleton bones and no clips.
     /// </summary>
     public class SkinnedModel
     {
-        SkinnedModel() { }
+        SkinnedModel()
+        {
+            Model = new ContentManager(null).Load<Model>("SkinnedModel");
+        }
 
         public Model Model { get; internal set; }
         public SkinnedModelBoneCollection SkeletonBones { get; } = new SkinnedModelBoneCollection(new List<SkinnedModelBone>());
