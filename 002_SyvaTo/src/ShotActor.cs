@@ -28,6 +28,8 @@ namespace SyvaTo
             this.PhysicsObject.Rotation = Orientation;
             this.PhysicsObject.Body.ApplyGravity = false;
             this.PhysicsObject.Body.Velocity = this.Velocity;
+            // Made only by a shot in flight, with no parameterless constructor: not saved.
+            this.Serialiable = false;
         }
 
         /// <summary>
