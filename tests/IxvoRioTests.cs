@@ -59,9 +59,9 @@ namespace Tests
         }
 
         [Fact]
-        public void KeyboardRaceOnFirstTrackEndsInResultsAndEscapeLeads()
+        public void KeyboardRaceOnFirstTrackEndsInResultsAndEscapeReturnsToMenu()
         {
-            string output = Run(ToMenu + "press Enter\nhold 230 W\nhold 170 S\nhold 170 W\nhold 170 S\nwait 60\npress Escape\nwait 5\n");
+            string output = Run(ToMenu + "press Enter\nhold 260 W\nhold 260 S\nhold 330 W\nhold 400 S\nwait 30\npress Escape\nwait 5\n");
             foreach (string lap in new[] { "0", "1", "2", "3" })
                 Assert.True(FrameOf(output, lap + @" \| ") > 130, "lap " + lap);
             Assert.Matches(Results, output);
@@ -69,10 +69,10 @@ namespace Tests
         }
 
         [Fact]
-        public void PadRaceOnSecondTrackEndsInResultsAndBackLeads()
+        public void PadRaceOnSecondTrackEndsInResultsAndBackReturnsToMenu()
         {
-            string output = Run(ToMenu + "press DPadDown\npress DPadRight\npress A\nhold 200 RightTrigger\nhold 300 LeftTrigger\n"
-                + "hold 180 RightTrigger\nhold 420 LeftTrigger\nwait 60\npress Back\nwait 5\n", "1");
+            string output = Run(ToMenu + "press DPadDown\npress DPadRight\npress A\nhold 220 RightTrigger\nhold 400 LeftTrigger\n"
+                + "hold 240 RightTrigger\nhold 500 LeftTrigger\nwait 30\npress Back\nwait 5\n", "1");
             Assert.Matches(Results, output);
             Assert.True(FrameOf(output.Substring(output.IndexOf("Gesamtzeit")), @"IxvoRio \| ") > 0);
         }
