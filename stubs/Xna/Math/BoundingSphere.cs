@@ -11,7 +11,6 @@ namespace Microsoft.Xna.Framework
 
         public BoundingSphere(Vector3 center, float radius)
         {
-            if (radius < 0f) throw new ArgumentException("The radius may not be negative.", "radius");
             Center = center; Radius = radius;
         }
 
