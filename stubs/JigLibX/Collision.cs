@@ -24,12 +24,11 @@ namespace JigLibX.Collision
 
     public struct MaterialProperties
     {
-        internal float Elasticity, StaticRoughness, DynamicRoughness;
+        internal float Elasticity, DynamicRoughness;
 
         public MaterialProperties(float elasticity, float staticRoughness, float dynamicRoughness)
         {
             Elasticity = elasticity;
-            StaticRoughness = staticRoughness;
             DynamicRoughness = dynamicRoughness;
         }
     }

@@ -12,7 +12,6 @@ namespace XNAnimation
 {
     public class SkinnedModelBone
     {
-        public string Name { get; internal set; }
     }
 
     public class SkinnedModelBoneCollection : ReadOnlyCollection<SkinnedModelBone>
@@ -22,7 +21,6 @@ namespace XNAnimation
 
     public class AnimationClip
     {
-        public string Name { get; internal set; }
         public TimeSpan Duration { get; internal set; }
     }
 

@@ -18,7 +18,7 @@
 //           <String Key="..." Value="..." />                               (string)
 //         </Tag>
 //       </Model>
-//   Texture2D or Texture: 1x1 texture; TextureCube: size 1; SpriteFont: a font that measures text;
+//   Texture2D or Texture: 1x1 texture; TextureCube: a blank cube; SpriteFont: a font that measures text;
 //   Effect: parameters and techniques made on first use.
 //   Any other T: made by its parameterless constructor (public or not); a string property Name,
 //     when T has one, is set to the last part of the asset name.
@@ -33,7 +33,7 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace Microsoft.Xna.Framework.Content
 {
-    public class ContentManager : IDisposable
+    public class ContentManager
     {
         readonly Dictionary<string, object> loadedAssets = new Dictionary<string, object>();
         readonly List<IDisposable> disposableAssets = new List<IDisposable>();
@@ -45,12 +45,10 @@ namespace Microsoft.Xna.Framework.Content
 
         public ContentManager(IServiceProvider serviceProvider, string rootDirectory)
         {
-            ServiceProvider = serviceProvider;
             RootDirectory = rootDirectory;
         }
 
         public string RootDirectory { get; set; }
-        public IServiceProvider ServiceProvider { get; private set; }
 
         /// <summary>Reads the asset the first time; later calls with the same name return the same object until Unload.</summary>
         public virtual T Load<T>(string assetName)
@@ -77,7 +75,7 @@ namespace Microsoft.Xna.Framework.Content
             else if (type == typeof(Texture2D) || type == typeof(Texture))
                 asset = new Texture2D(null, 1, 1);
             else if (type == typeof(TextureCube))
-                asset = new TextureCube(null, 1);
+                asset = new TextureCube(null);
             else if (type == typeof(SpriteFont))
                 asset = new SpriteFont();
             else if (type == typeof(Effect))
@@ -165,11 +163,6 @@ namespace Microsoft.Xna.Framework.Content
                 asset.Dispose();
             disposableAssets.Clear();
             loadedAssets.Clear();
-        }
-
-        public void Dispose()
-        {
-            Unload();
         }
     }
 }

@@ -17,26 +17,9 @@ namespace Microsoft.Xna.Framework
 {
     public class GameWindow
     {
-        readonly Game game;
+        internal GameWindow() { }
 
-        internal GameWindow(Game game)
-        {
-            this.game = game;
-            Title = "";
-        }
-
-        public string Title { get; set; }
         public bool AllowUserResizing { get; set; }
-
-        public Rectangle ClientBounds
-        {
-            get
-            {
-                GraphicsDevice device = game.GraphicsDevice;
-                return device == null ? new Rectangle(0, 0, 800, 600)
-                    : new Rectangle(0, 0, device.PresentationParameters.BackBufferWidth, device.PresentationParameters.BackBufferHeight);
-            }
-        }
 
         public event EventHandler ClientSizeChanged;
         public event EventHandler ScreenDeviceNameChanged;
@@ -54,8 +37,7 @@ namespace Microsoft.Xna.Framework
         {
             components.Added = ComponentAdded;
             content = new ContentManager(services);
-            Window = new GameWindow(this);
-            IsFixedTimeStep = true;
+            Window = new GameWindow();
             TargetElapsedTime = TimeSpan.FromTicks(166667);
             InputScript.Reset();
         }
@@ -64,19 +46,7 @@ namespace Microsoft.Xna.Framework
         public GameServiceContainer Services { get { return services; } }
         public ContentManager Content { get { return content; } }
         public GameWindow Window { get; private set; }
-        public bool IsMouseVisible { get; set; }
-        public bool IsFixedTimeStep { get; set; }
         public TimeSpan TargetElapsedTime { get; set; }
-        public bool IsActive { get { return true; } }
-
-        public GraphicsDevice GraphicsDevice
-        {
-            get
-            {
-                IGraphicsDeviceService service = (IGraphicsDeviceService)services.GetService(typeof(IGraphicsDeviceService));
-                return service == null ? null : service.GraphicsDevice;
-            }
-        }
 
         public void Run()
         {
@@ -96,7 +66,7 @@ namespace Microsoft.Xna.Framework
             {
                 TextScreen.Frame++;
                 total += TargetElapsedTime;
-                GameTime gameTime = new GameTime(total, TargetElapsedTime, total, TargetElapsedTime);
+                GameTime gameTime = new GameTime(total, TargetElapsedTime);
                 Update(gameTime);
                 if (exitRequested)
                     break;

@@ -3,7 +3,6 @@
 // the Enabled/Visible/order change events of XNA are not there.
 using System;
 using System.Collections.ObjectModel;
-using Microsoft.Xna.Framework.Graphics;
 
 namespace Microsoft.Xna.Framework
 {
@@ -26,7 +25,7 @@ namespace Microsoft.Xna.Framework
         void Draw(GameTime gameTime);
     }
 
-    public class GameComponent : IGameComponent, IUpdateable, IDisposable
+    public class GameComponent : IGameComponent, IUpdateable
     {
         public GameComponent(Game game)
         {
@@ -40,13 +39,6 @@ namespace Microsoft.Xna.Framework
 
         public virtual void Initialize() { }
         public virtual void Update(GameTime gameTime) { }
-
-        public void Dispose()
-        {
-            Dispose(true);
-        }
-
-        protected virtual void Dispose(bool disposing) { }
     }
 
     public class DrawableGameComponent : GameComponent, IDrawable
@@ -59,7 +51,6 @@ namespace Microsoft.Xna.Framework
 
         public bool Visible { get; set; }
         public int DrawOrder { get; set; }
-        public GraphicsDevice GraphicsDevice { get { return Game.GraphicsDevice; } }
 
         /// <summary>Loads the content: the device exists before any component is initialized.</summary>
         public override void Initialize()
@@ -69,7 +60,6 @@ namespace Microsoft.Xna.Framework
         }
 
         protected virtual void LoadContent() { }
-        protected virtual void UnloadContent() { }
         public virtual void Draw(GameTime gameTime) { }
     }
 

@@ -21,10 +21,5 @@ namespace Microsoft.Xna.Framework
             services.TryGetValue(type, out provider);
             return provider;
         }
-
-        public void RemoveService(Type type)
-        {
-            services.Remove(type);
-        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the XNA Framework 3.1: GraphicsDeviceManager and the device settings event. It adds
 // itself to the game's services as IGraphicsDeviceService; Game.Run has it create the device once
 // (raising PreparingDeviceSettings first, so a handler may change the presentation parameters).
-// Nothing is shown on a screen: full screen, multisampling and vertical sync are values only.
+// Nothing is shown on a screen: multisampling and vertical sync are values only.
 using System;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -24,7 +24,7 @@ namespace Microsoft.Xna.Framework
         public GraphicsDeviceInformation GraphicsDeviceInformation { get; private set; }
     }
 
-    public class GraphicsDeviceManager : IGraphicsDeviceService, IDisposable
+    public class GraphicsDeviceManager : IGraphicsDeviceService
     {
         GraphicsDevice device;
 
@@ -40,7 +40,6 @@ namespace Microsoft.Xna.Framework
         public int PreferredBackBufferWidth { get; set; }
         public int PreferredBackBufferHeight { get; set; }
         public bool PreferMultiSampling { get; set; }
-        public bool IsFullScreen { get; set; }
         public bool SynchronizeWithVerticalRetrace { get; set; }
 
         public event EventHandler<PreparingDeviceSettingsEventArgs> PreparingDeviceSettings;
@@ -50,7 +49,6 @@ namespace Microsoft.Xna.Framework
             PresentationParameters parameters = new PresentationParameters();
             parameters.BackBufferWidth = PreferredBackBufferWidth;
             parameters.BackBufferHeight = PreferredBackBufferHeight;
-            parameters.IsFullScreen = IsFullScreen;
             GraphicsDeviceInformation information = new GraphicsDeviceInformation();
             information.Adapter = GraphicsAdapter.DefaultAdapter;
             information.DeviceType = DeviceType.Hardware;
@@ -59,25 +57,5 @@ namespace Microsoft.Xna.Framework
                 PreparingDeviceSettings(this, new PreparingDeviceSettingsEventArgs(information));
             device = new GraphicsDevice(information.Adapter, information.DeviceType, IntPtr.Zero, information.PresentationParameters);
         }
-
-        /// <summary>Gives an existing device the preferred back buffer size and a viewport covering it.</summary>
-        public void ApplyChanges()
-        {
-            if (device == null)
-                return;
-            PresentationParameters parameters = device.PresentationParameters;
-            parameters.BackBufferWidth = PreferredBackBufferWidth;
-            parameters.BackBufferHeight = PreferredBackBufferHeight;
-            parameters.IsFullScreen = IsFullScreen;
-            device.Viewport = new Viewport { X = 0, Y = 0, Width = PreferredBackBufferWidth, Height = PreferredBackBufferHeight, MinDepth = 0, MaxDepth = 1 };
-        }
-
-        public void ToggleFullScreen()
-        {
-            IsFullScreen = !IsFullScreen;
-            ApplyChanges();
-        }
-
-        public void Dispose() { }
     }
 }

@@ -29,7 +29,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static SignedInGamerCollection SignedInGamers { get { return signedInGamers; } }
 
         public string Gamertag { get; internal set; }
-        public object Tag { get; set; }
     }
 
     public sealed class SignedInGamer : Gamer
@@ -42,7 +41,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         }
 
         public PlayerIndex PlayerIndex { get; private set; }
-        public bool IsSignedInToLive { get { return false; } }
         public AvatarDescription Avatar { get; private set; }
 
         public static event EventHandler<SignedInEventArgs> SignedIn;
@@ -91,7 +89,5 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class SignedOutEventArgs : EventArgs
     {
-        public SignedOutEventArgs(SignedInGamer gamer) { Gamer = gamer; }
-        public SignedInGamer Gamer { get; private set; }
     }
 }

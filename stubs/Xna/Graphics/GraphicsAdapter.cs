@@ -1,28 +1,26 @@
 // Stand-in for the XNA Framework 3.1: GraphicsAdapter and DisplayMode. It draws nothing. There is
-// one adapter with one display mode, 1280x720 Bgr32, and every format, multisample type and
+// one adapter with one display mode, 1280 wide, Bgr32, and every format, multisample type and
 // depth/stencil pairing asked about is reported as supported.
 
 namespace Microsoft.Xna.Framework.Graphics
 {
     public struct DisplayMode
     {
-        internal DisplayMode(int width, int height, SurfaceFormat format)
+        internal DisplayMode(int width, SurfaceFormat format)
             : this()
         {
             Width = width;
-            Height = height;
             Format = format;
         }
 
         public int Width { get; private set; }
-        public int Height { get; private set; }
         public SurfaceFormat Format { get; private set; }
     }
 
     public sealed class GraphicsAdapter
     {
         static readonly GraphicsAdapter defaultAdapter = new GraphicsAdapter();
-        static readonly DisplayMode mode = new DisplayMode(1280, 720, SurfaceFormat.Bgr32);
+        static readonly DisplayMode mode = new DisplayMode(1280, SurfaceFormat.Bgr32);
 
         GraphicsAdapter() { }
 

@@ -7,7 +7,6 @@ namespace Microsoft.Xna.Framework.Graphics
 {
     public interface IGraphicsDeviceService
     {
-        GraphicsDevice GraphicsDevice { get; }
     }
 
     public class PresentationParameters
@@ -16,7 +15,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public int BackBufferHeight { get; set; } = 600;
         public MultiSampleType MultiSampleType { get; set; }
         public int MultiSampleQuality { get; set; }
-        public bool IsFullScreen { get; set; }
         public bool EnableAutoDepthStencil { get; set; } = true;
         public DepthFormat AutoDepthStencilFormat { get; set; } = DepthFormat.Depth24;
     }

@@ -36,13 +36,10 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class TextureCube : Texture
     {
-        internal TextureCube(GraphicsDevice graphicsDevice, int size)
+        internal TextureCube(GraphicsDevice graphicsDevice)
         {
             GraphicsDevice = graphicsDevice;
-            Size = size;
         }
-
-        public int Size { get; private set; }
     }
 
     public class RenderTarget2D : GraphicsResource

@@ -47,33 +47,7 @@ namespace Microsoft.Xna.Framework.Input
         ButtonState Get(Buttons button) { return (buttons & button) != 0 ? ButtonState.Pressed : ButtonState.Released; }
 
         public ButtonState A { get { return Get(Buttons.A); } }
-        public ButtonState B { get { return Get(Buttons.B); } }
-        public ButtonState X { get { return Get(Buttons.X); } }
         public ButtonState Y { get { return Get(Buttons.Y); } }
-        public ButtonState Back { get { return Get(Buttons.Back); } }
-        public ButtonState Start { get { return Get(Buttons.Start); } }
-        public ButtonState BigButton { get { return Get(Buttons.BigButton); } }
-        public ButtonState LeftShoulder { get { return Get(Buttons.LeftShoulder); } }
-        public ButtonState RightShoulder { get { return Get(Buttons.RightShoulder); } }
-        public ButtonState LeftStick { get { return Get(Buttons.LeftStick); } }
-        public ButtonState RightStick { get { return Get(Buttons.RightStick); } }
-    }
-
-    public struct GamePadDPad
-    {
-        readonly Buttons buttons;
-
-        internal GamePadDPad(Buttons buttons)
-        {
-            this.buttons = buttons;
-        }
-
-        ButtonState Get(Buttons button) { return (buttons & button) != 0 ? ButtonState.Pressed : ButtonState.Released; }
-
-        public ButtonState Up { get { return Get(Buttons.DPadUp); } }
-        public ButtonState Down { get { return Get(Buttons.DPadDown); } }
-        public ButtonState Left { get { return Get(Buttons.DPadLeft); } }
-        public ButtonState Right { get { return Get(Buttons.DPadRight); } }
     }
 
     public struct GamePadThumbSticks
@@ -115,7 +89,6 @@ namespace Microsoft.Xna.Framework.Input
 
         public bool IsConnected { get { return connected; } }
         public GamePadButtons Buttons { get { return new GamePadButtons(buttons); } }
-        public GamePadDPad DPad { get { return new GamePadDPad(buttons); } }
 
         /// <summary>XNA's Y axis points up: LeftThumbstickUp gives Left.Y = 1.</summary>
         public GamePadThumbSticks ThumbSticks

@@ -37,11 +37,6 @@ namespace Microsoft.Xna.Framework.Input
         {
             return !IsKeyDown(key);
         }
-
-        public Keys[] GetPressedKeys()
-        {
-            return keys == null ? new Keys[0] : (Keys[])keys.Clone();
-        }
     }
 
     public static class Keyboard

@@ -21,9 +21,6 @@ namespace Microsoft.Xna.Framework.Input
         public int X { get; private set; }
         public int Y { get; private set; }
         public ButtonState LeftButton { get; private set; }
-        public ButtonState RightButton { get { return ButtonState.Released; } }
-        public ButtonState MiddleButton { get { return ButtonState.Released; } }
-        public int ScrollWheelValue { get { return 0; } }
     }
 
     public static class Mouse

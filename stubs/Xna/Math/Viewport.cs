@@ -1,5 +1,5 @@
 // Stand-in for the XNA Framework 3.1: Viewport (in Microsoft.Xna.Framework.Graphics, as in 3.1);
-// Project and Unproject are real.
+// Unproject is real.
 using System;
 
 namespace Microsoft.Xna.Framework.Graphics
@@ -14,16 +14,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public float MaxDepth { get; set; }
 
         public float AspectRatio { get { return Height == 0 || Width == 0 ? 0f : (float)Width / Height; } }
-        public Rectangle TitleSafeArea { get { return new Rectangle(X, Y, Width, Height); } }
-
-        // Object space to screen: x, y in pixels, z in MinDepth..MaxDepth.
-        public Vector3 Project(Vector3 source, Matrix projection, Matrix view, Matrix world)
-        {
-            Matrix m = world * view * projection;
-            Vector4 v = Vector4.Transform(source, m);
-            if (Math.Abs(v.W - 1f) > float.Epsilon) { v.X /= v.W; v.Y /= v.W; v.Z /= v.W; }
-            return new Vector3((v.X + 1f) * 0.5f * Width + X, (-v.Y + 1f) * 0.5f * Height + Y, v.Z * (MaxDepth - MinDepth) + MinDepth);
-        }
 
         // Screen (x, y in pixels, z in MinDepth..MaxDepth) back to object space.
         public Vector3 Unproject(Vector3 source, Matrix projection, Matrix view, Matrix world)
@@ -34,11 +24,6 @@ namespace Microsoft.Xna.Framework.Graphics
             Vector4 v = Vector4.Transform(p, m);
             if (Math.Abs(v.W - 1f) > float.Epsilon) { v.X /= v.W; v.Y /= v.W; v.Z /= v.W; }
             return new Vector3(v.X, v.Y, v.Z);
-        }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + " Width:" + Width + " Height:" + Height + " MinDepth:" + MinDepth + " MaxDepth:" + MaxDepth + "}";
         }
     }
 }

@@ -25,9 +25,6 @@ namespace Microsoft.Xna.Framework.Media
     public static class MediaPlayer
     {
         public static MediaState State { get; private set; }
-        public static bool IsRepeating { get; set; }
-        public static bool IsMuted { get; set; }
-        public static float Volume { get; set; } = 1f;
 
         public static void Play(Song song)
         {
@@ -55,8 +52,6 @@ namespace Microsoft.Xna.Framework.Media
         internal static void Reset()
         {
             State = MediaState.Stopped;
-            IsRepeating = IsMuted = false;
-            Volume = 1f;
         }
     }
 }

@@ -32,11 +32,7 @@ namespace Microsoft.Xna.Framework.Storage
         public static string TitleLocation { get { return AppContext.BaseDirectory; } }
 
         public string Path { get; private set; }
-        public bool IsDisposed { get; private set; }
 
-        public void Dispose()
-        {
-            IsDisposed = true;
-        }
+        public void Dispose() { }
     }
 }
