@@ -71,24 +71,7 @@ namespace Tests
         {
             // The blocks are random, so no fixed input lives long: before each frame of the run the
             // avatar is put midway between the spikes and the floor, as a good player would keep it.
-            TextReader input = new Keeper(ToRun + "press Start\n");
-            TextReader oldIn = Console.In;
-            TextWriter oldOut = Console.Out;
-            StringWriter output = new StringWriter();
-            Environment.SetEnvironmentVariable("XNA_STORAGE", NewStorage());
-            try
-            {
-                Console.SetIn(input);
-                Console.SetOut(output);
-                typeof(Game1).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
-            }
-            finally
-            {
-                Console.SetIn(oldIn);
-                Console.SetOut(oldOut);
-                Environment.SetEnvironmentVariable("XNA_STORAGE", null);
-            }
-            string text = output.ToString();
+            string text = ProgramRunner.Run(typeof(Game1).Assembly, new Keeper(ToRun + "press Start\n"), ("XNA_STORAGE", NewStorage()));
             Assert.True(Index(text, "99 Meters") < Index(text, "Just 100 Meters"));
             Assert.DoesNotContain("sound floor", text);
         }

@@ -12,6 +12,11 @@ namespace Tests
     {
         public static string Run(Assembly program, string input, params (string Name, string Value)[] settings)
         {
+            return Run(program, new StringReader(input), settings);
+        }
+
+        public static string Run(Assembly program, TextReader input, params (string Name, string Value)[] settings)
+        {
             TextReader oldIn = Console.In;
             TextWriter oldOut = Console.Out;
             StringWriter output = new StringWriter();
@@ -19,7 +24,7 @@ namespace Tests
                 Environment.SetEnvironmentVariable(setting.Name, setting.Value);
             try
             {
-                Console.SetIn(new StringReader(input));
+                Console.SetIn(input);
                 Console.SetOut(output);
                 program.EntryPoint.Invoke(null, new object[] { new string[0] });
             }
