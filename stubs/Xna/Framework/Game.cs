@@ -30,7 +30,7 @@ namespace Microsoft.Xna.Framework
         readonly GameComponentCollection components = new GameComponentCollection();
         readonly GameServiceContainer services = new GameServiceContainer();
         readonly ContentManager content;
-        bool initializing;
+        bool initialized;
         bool exitRequested;
 
         public Game()
@@ -85,7 +85,7 @@ namespace Microsoft.Xna.Framework
         /// <summary>Initializes the components (and those added from now on, when added), then loads content.</summary>
         protected virtual void Initialize()
         {
-            initializing = true;
+            initialized = true;
             foreach (IGameComponent component in components.ToList())
                 component.Initialize();
             LoadContent();
@@ -110,7 +110,7 @@ namespace Microsoft.Xna.Framework
 
         void ComponentAdded(IGameComponent component)
         {
-            if (initializing)
+            if (initialized)
                 component.Initialize();
         }
 
