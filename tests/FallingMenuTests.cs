@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Xml.Serialization;
 using Falling;
 using Microsoft.Xna.Framework.GamerServices;
@@ -83,6 +84,17 @@ namespace Tests
             Assert.Equal(10, Count(output, "Brow | 20"));
             Assert.EndsWith(": " + Menu + "\n", output);
             Assert.Equal("Jamie The Best", Read()[0].Name);
+
+            // A stored table of twelve shows all twelve rows and still leaves.
+            Directory.CreateDirectory(Path.GetDirectoryName(SaveFile));
+            using (FileStream stream = File.Create(SaveFile))
+                new XmlSerializer(typeof(List<HighScore>)).Serialize(stream,
+                    Enumerable.Range(1, 12).Select(i => new HighScore("Row" + i, 100 - i)).ToList());
+            Task<string> run = Task.Run(() => Run(ToMenu + "hold 24 LeftThumbstickDown\npress A\nwait 3\n"
+                + "hold 66 LeftThumbstickUp\nhold 12 LeftThumbstickRight\npress A\nwait 3\n"));
+            Assert.True(run.Wait(TimeSpan.FromMinutes(1)), "the table hangs");
+            Assert.Contains("| Row11 | 89 | Row12 | 88\n", run.Result);
+            Assert.EndsWith(": " + Menu + "\n", run.Result);
         }
 
         [Fact]

@@ -109,9 +109,9 @@ namespace Tests
         }
 
         [Fact]
-        public void PausedRunLeavesWithAShoulderButton()
+        public void PausedRunLeavesWithBothShoulderButtons()
         {
-            string output = Run(ToRun + "press Start\nwait 60\npress Start\nwait 30\npress RightShoulder\nwait 30\n", NewStorage());
+            string output = Run(ToRun + "press Start\nwait 60\npress Start\nwait 30\npress LeftShoulder RightShoulder\nwait 30\n", NewStorage());
 
             int pause = Index(output, "Press the LB and RB | to go to the menu");
             Assert.True(output.IndexOf("[A] | Enter | [LTHUMB] | Move", pause) > pause);
@@ -135,6 +135,38 @@ namespace Tests
                 Assert.True(result.Success, output);
                 Assert.True(round < Index(output, "sound floor") && round < result.Index);
                 Assert.True(output.IndexOf("Press | [X] | to start", result.Index) > 0, "Start goes back to the lobby");
+            }
+            finally
+            {
+                Guide.SimulateTrialMode = true;
+            }
+        }
+
+        // Menu to the lobby; the given pads join and X starts the round.
+        static string ToRound(params string[] pads)
+        {
+            return "wait 180\npress Start\nwait 5\nhold 20 LeftThumbstickRight\npress A\nwait 10\n" +
+                string.Join("", pads.Select(p => "press " + p + "Start\n")) + "press X\nwait 10\npress Start\n";
+        }
+
+        [Fact]
+        public void FourPlayerRoundTakesEachPlayerOutOnceAndPausedRoundLeaves()
+        {
+            Guide.SimulateTrialMode = false;
+            LocalMultiLobby.numberPlayers = 0;
+            try
+            {
+                // All four stand still and the spikes reach them together: three are out, one wins.
+                string output = Run(ToRound("", "2:", "3:", "4:") + "wait 450\n", NewStorage());
+                int result = Index(output, "won the game!");
+                Assert.Equal(3, Regex.Matches(output.Substring(0, result), "sound floor").Count);
+
+                // Start pauses the round; one shoulder button stays, both go to the menu.
+                output = Run(ToRound("", "2:") + "wait 30\npress Start\nwait 5\npress RightShoulder\nwait 5\n" +
+                    "press LeftShoulder RightShoulder\nwait 5\n", NewStorage());
+                Match pause = Regex.Match(output, @"frame (\d+): .*Press the LB and RB \| to go to the menu\nframe (\d+): \[A\] \| Enter \| \[LTHUMB\] \| Move\n$");
+                Assert.True(pause.Success, output);
+                Assert.True(int.Parse(pause.Groups[2].Value) - int.Parse(pause.Groups[1].Value) > 10, "RB alone left");
             }
             finally
             {

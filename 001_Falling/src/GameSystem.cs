@@ -117,19 +117,24 @@ namespace Falling
 
                     //Opens A FIle
                     StorageContainer container = Device.OpenContainer("Falling Down");
-                    string filename = Path.Combine(container.Path, "savegame.sav");
-
-                    // FileMode.Create truncates any old file, so the whole table is rewritten each
-                    // time.
-                    using (FileStream stream = new FileStream(filename, FileMode.Create))
+                    try
                     {
-                        XmlSerializer serializer = new XmlSerializer(typeof(List<HighScore>));
-                        serializer.Serialize(stream, HighScores);
-                        stream.Flush();
-                        stream.Close();
-                    }
+                        string filename = Path.Combine(container.Path, "savegame.sav");
 
-                    container.Dispose();
+                        // FileMode.Create truncates any old file, so the whole table is rewritten
+                        // each time.
+                        using (FileStream stream = new FileStream(filename, FileMode.Create))
+                        {
+                            XmlSerializer serializer = new XmlSerializer(typeof(List<HighScore>));
+                            serializer.Serialize(stream, HighScores);
+                            stream.Flush();
+                            stream.Close();
+                        }
+                    }
+                    finally
+                    {
+                        container.Dispose();
+                    }
                     return true;
                 }
                 else

@@ -136,7 +136,7 @@ namespace Falling
                 Engine.DrawString(GameSystem.HighScores[i].Name, new Vector2(50, i * 60 + 100), Color.White, Font);
                 Engine.DrawString(GameSystem.HighScores[i].Points.ToString(), new Vector2(1100, i * 60 + 100), Color.White, Font);
                 if (i == 11)
-                    i = 0;
+                    break;
             }
         }
     }

@@ -48,8 +48,8 @@ namespace Falling
         public MultiplayerGameScreen(int numberPlayers)
             : base("MultiplayerGameScreen")
         {
-            // The game cannot be paused on this screen. The shoulder-button exit in OverrideUpDraw
-            // only runs while Engine.Paused is set.
+            // Start begins the round here, so it only pauses once the round has started. The
+            // shoulder-button exit in OverrideUpDraw only runs while Engine.Paused is set.
             Engine.CanPause = false; 
             this.numberPlayers = numberPlayers;
             LoadContent();
@@ -351,6 +351,7 @@ namespace Falling
                     Started = true;
                     Initialize();
                     MediaPlayer.Play(GameSystem.GameSong);
+                    Engine.CanPause = true;
                 }
             }
             else
@@ -408,6 +409,7 @@ namespace Falling
                     WinnerName = Gamer.SignedInGamers[index].Gamertag;
                 }
                 MediaPlayer.Stop();
+                Engine.CanPause = false;
                 Engine.Services.RemoveService(typeof(Camera));
                 this.Disable();
                 if (GameSystem.SaveHighScore(new HighScore(WinnerName, (int)-Camera.Position.Y)))
@@ -438,8 +440,7 @@ namespace Falling
 
             }
 
-            // Only player one's shoulder buttons leave the match. IsNewButtonPress reports a
-            // button once per press, so this does not repeat while the button is held.
+            // Only player one's shoulder buttons, both held down, leave the match.
             if (Engine.Paused)
             {
                 Engine.DrawString("Press the LB and RB", new Vector2(200, 500));
@@ -447,8 +448,8 @@ namespace Falling
 
                 PlayerIndex playerIndex;
 
-                if (Engine.Input.IsNewButtonPress(Buttons.RightShoulder, PlayerIndex.One, out playerIndex) ||
-                    Engine.Input.IsNewButtonPress(Buttons.LeftShoulder, PlayerIndex.One, out playerIndex))
+                if (Engine.Input.IsButtonHold(Buttons.RightShoulder, PlayerIndex.One, out playerIndex) &&
+                    Engine.Input.IsButtonHold(Buttons.LeftShoulder, PlayerIndex.One, out playerIndex))
                 {
                     // The camera service is removed before the menu is created, because the menu
                     // registers its own camera.

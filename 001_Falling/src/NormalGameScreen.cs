@@ -448,9 +448,8 @@ namespace Falling
             PlayerIndex index;
             if (Engine.Paused)
             {
-                // Either shoulder button on its own leaves the game, though the prompt says to
-                // press LB and RB.
-                if (Engine.Input.IsAnyNewButtonPress(Buttons.LeftShoulder, out index) || Engine.Input.IsAnyNewButtonPress(Buttons.RightShoulder, out index))
+                // LB and RB held down together leave the game, as the prompt says.
+                if (Engine.Input.IsAnyNewButtonHold(Buttons.LeftShoulder, Engine.Index, out index) && Engine.Input.IsAnyNewButtonHold(Buttons.RightShoulder, Engine.Index, out index))
                 {
                     MediaPlayer.Stop();
                     // Unpauses the engine before leaving so the next screen is not paused.
