@@ -1,9 +1,13 @@
 // Tests of the engine library 002_SyvaTo, one per job, each through its example program
-// (002_SyvaTo/example): Main runs with an input and the printed screen is checked.
+// (002_SyvaTo/example): Main runs with an input and the printed screen is checked. Some set the
+// scene up between input lines, or look at the engine's screens after the run.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Microsoft.Xna.Framework;
+using SyvaTo;
 using SyvaToExample;
 using Xunit;
 
@@ -18,6 +22,26 @@ namespace Tests
         static string Run(string input)
         {
             return ProgramRunner.Run(typeof(ExampleGame).Assembly, input);
+        }
+
+        /// <summary>Runs the example; before each input line is read, step gets that line's number.</summary>
+        static string Run(string input, Action<int> step)
+        {
+            return ProgramRunner.Run(typeof(ExampleGame).Assembly, new Steps(input, step));
+        }
+
+        class Steps : StringReader
+        {
+            Action<int> step;
+            int line;
+
+            public Steps(string input, Action<int> step) : base(input) { this.step = step; }
+
+            public override string ReadLine()
+            {
+                step(line++);
+                return base.ReadLine();
+            }
         }
 
         /// <summary>The values shown after label, in order, each change once.</summary>
@@ -53,11 +77,20 @@ namespace Tests
             Assert.Contains("SyvaTo.SideCamera", old);
             Assert.DoesNotContain("SyvaTo.MenuScreen", old);
             string saved = File.ReadAllText(ExampleGame.File);
-            foreach (string tag in new[] { "Vector2:50:100", "Float:0.5", "Color:255:255:0:255", "Vector3:1:0:0", "Matrix:" })
+            foreach (string tag in new[] { "Vector2:25:50", "Float:0.25", "Color:255:255:0:255", "Vector3:1:0:0", "Matrix:" })
                 Assert.Contains(tag, saved);
             // Loaded back: the menu with its entries, and the moved and turned box.
             Assert.EndsWith(": Start | Options | Exit | Example menu | " + Top + "Scene: Physics, SideCamera, ChangeColor, EditorCamera, "
                 + "ThreeDimensionalCursor, box 0 0 -5 yaw 0, box 1 0 0 yaw 15, TwoDimensionalCursor | Menu: MenuEntry, MenuEntry, MenuEntry\n", output);
+        }
+
+        [Fact]
+        public void SpritesSavedAndLoadedInTheGameKeepTheirPlaceAndSize()
+        {
+            Run("wait 1\npress F5\nwait 1\npress F9\nwait 1\n");
+            Sprite Start = ((MenuScreen)Engine.GameScreens["Menu"]).MenuEntries[0].Sprite;
+            Assert.Equal(new Vector2(50, 100), Start.Position);
+            Assert.Equal(0.5f, Start.Scale);
         }
 
         [Fact]

@@ -47,6 +47,9 @@ namespace SyvaTo
             if (Object is Vector2)
             {
                 Vector2 vec2 = (Vector2)Object;
+                // Outside the editor both parts are halved, as GetData doubles them there.
+                if (Serializer.Editor == false)
+                    vec2 = new Vector2(vec2.X / 2f, vec2.Y / 2f);
 
                 string str = "Vector2:" + vec2.X.ToString(CultureInfo.GetCultureInfo("en-US")) + ":" + vec2.Y.ToString(CultureInfo.GetCultureInfo("en-US"));
 

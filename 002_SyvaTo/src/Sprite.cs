@@ -190,7 +190,8 @@ namespace SyvaTo
             }
             Data.AddData(Parent + ".Sprite.Position", this.Position);
             Data.AddData(Parent + ".Sprite.Rotation", this.Rotation);
-            Data.AddData(Parent + ".Sprite.Scale", this.Scale);
+            // Outside the editor the scale is saved halved, as loading doubles it there.
+            Data.AddData(Parent + ".Sprite.Scale", Serializer.Editor ? this.Scale : this.Scale / 2);
             Data.AddData(Parent + ".Sprite.Color", this.Color);
             Data.AddData(Parent + ".Sprite.Shadowed", this.Shadowed);
         }
