@@ -94,6 +94,24 @@ namespace Tests
         }
 
         [Fact]
+        public void MenuLoadsWhileA2DCursorIsThere()
+        {
+            // The example's own cursor is kept out of the file, so the load meets a cursor made before it.
+            Run("wait 1\npress F5\nwait 1\n", line =>
+            {
+                if (line == 1)
+                    Engine.Services.GetService<TwoDimensionalCursor>().Serialiable = false;
+                if (line == 3)
+                {
+                    Engine.Reset();
+                    new TwoDimensionalCursor();
+                    Serializer.Load(ExampleGame.File);
+                }
+            });
+            Assert.Equal(3, ((MenuScreen)Engine.GameScreens["Menu"]).MenuEntries.Count);
+        }
+
+        [Fact]
         public void MenuMovesWithinItsEntriesAndSelects()
         {
             string output = Run("press Up\nwait 1\npress Down\nwait 1\npress LeftThumbstickDown\nwait 1\npress Down\nwait 1\n"

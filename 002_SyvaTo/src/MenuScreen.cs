@@ -72,9 +72,10 @@ namespace SyvaTo
             {
                 MenuEntries[i].Checked = false;
             }
-            // selectedEntry is kept inside 0..Count-1 by Update; an empty entry list makes this
-            // throw.
-            MenuEntries[selectedEntry].Checked = true;
+            // selectedEntry is kept inside 0..Count-1 by Update; a loaded menu has no entries
+            // until they are loaded too.
+            if (MenuEntries.Count > 0)
+                MenuEntries[selectedEntry].Checked = true;
         }
         /// <summary>
         /// Positions the title sprite and the menu entries
