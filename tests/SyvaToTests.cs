@@ -153,6 +153,28 @@ namespace Tests
             Assert.Contains(Top, output);
         }
 
+        /// <summary>A program's component that fails in Update, or only in Draw.</summary>
+        class Failing : Component
+        {
+            bool InDraw;
+
+            public Failing(bool InDraw) : base(GenerateRandomName(), Engine.GameScreens["Scene"]) { this.InDraw = InDraw; }
+
+            public override void Update() { if (!InDraw) throw new TimeoutException(); }
+
+            public override void Draw() { if (InDraw) throw new TimeoutException(); }
+        }
+
+        [Fact]
+        public void AComponentsErrorInUpdateOrDrawReachesTheProgram()
+        {
+            foreach (bool InDraw in new[] { false, true })
+            {
+                Exception e = Assert.ThrowsAny<Exception>(() => Run("wait 1\nwait 1\n", line => { if (line == 1) new Failing(InDraw); }));
+                Assert.IsType<TimeoutException>(e.InnerException);
+            }
+        }
+
         [Fact]
         public void ContentManagerUnloadsOneAsset()
         {

@@ -63,17 +63,11 @@ namespace SyvaTo
 
             }
            
-            // Any exception skips the rest of this frame's component updates and is swallowed.
-            // Removing a component during the loop also ends up here.
-            try
+            // A copy is walked, so components made or removed during the loop do not stop it;
+            // those made run from the next frame on.
+            foreach (Component Component in this.Components.ToArray())
             {
-                foreach (Component Component in this.Components)
-                {
-                    Component.Update();
-                }
-            }
-            catch
-            {
+                Component.Update();
             }
             
         }
@@ -84,15 +78,9 @@ namespace SyvaTo
         public virtual void Draw()
         {
            
-            try
+            foreach (Component Component in this.Components.ToArray())
             {
-                foreach (Component Component in this.Components)
-                {
-                    Component.Draw();
-                }
-            }
-            catch
-            {
+                Component.Draw();
             }
            
 
