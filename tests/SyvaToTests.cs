@@ -153,6 +153,18 @@ namespace Tests
             Assert.Contains(Top, output);
         }
 
+        [Fact]
+        public void StickMovesTheActorWhileItFalls()
+        {
+            // With gravity on, the actor falls about 1.2 in the half second the stick drives it.
+            string output = Run("hold 30 LeftThumbstickUp\nwait 1\n", line =>
+            {
+                if (line == 0)
+                    Engine.GameScreens["Scene"].Components.OfType<PhysicActor>().First(a => a.Input is PI_AnalogMovement).PhysicsObject.Body.ApplyGravity = true;
+            });
+            Assert.Contains("actor: 0 -1.2 -10, ", output);
+        }
+
         /// <summary>A program's component that fails in Update, or only in Draw.</summary>
         class Failing : Component
         {

@@ -42,13 +42,13 @@ namespace SyvaTo
             PhysicsObject.PhysicsObject.Body.Velocity = new Vector3(0, PhysicsObject.PhysicsObject.Body.Velocity.Y, 0);
             if (Engine.Input.CurrentGamePadStates[0].ThumbSticks.Left.Y > 0)
             {
-                // Forward and back replace the whole velocity, including Y, with the facing
-                // vector; strafing at 8 is then added on top.
-                PhysicsObject.PhysicsObject.Body.Velocity = (ModelDirection);
+                // Forward and back add the facing vector to the kept Y velocity; strafing at 8 is
+                // then added on top.
+                PhysicsObject.PhysicsObject.Body.Velocity += (ModelDirection);
             }
             if (Engine.Input.CurrentGamePadStates[0].ThumbSticks.Left.Y < 0)
             {
-                PhysicsObject.PhysicsObject.Body.Velocity = -(ModelDirection);
+                PhysicsObject.PhysicsObject.Body.Velocity -= (ModelDirection);
             }
             if (Engine.Input.CurrentGamePadStates[0].ThumbSticks.Left.X > 0)
             {
