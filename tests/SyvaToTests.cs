@@ -165,6 +165,27 @@ namespace Tests
             Assert.Contains("actor: 0 -1.2 -10, ", output);
         }
 
+        [Fact]
+        public void AvatarRunsWhileMovedAndIdlesStandingInBothGames()
+        {
+            foreach (bool Multiplayer in new[] { false, true })
+            {
+                AvatarPlayer Player = null;
+                List<string> Played = new List<string>();
+                Run("wait 1\nhold 5 LeftThumbstickLeft\nwait 5\n", line =>
+                {
+                    if (line == 0)
+                    {
+                        Player = new AvatarPlayer(Engine.GameScreens["Scene"], PlayerIndex.One);
+                        if (Multiplayer) new Input_MultiplayerGame(Player); else new Input_NormalGame(Player);
+                    }
+                    if (line >= 2)
+                        Played.Add(Player.Avatar.Animation.AnimationName);
+                });
+                Assert.Equal(new[] { "Running", "Idle" }, Played);
+            }
+        }
+
         /// <summary>A program's component that fails in Update, or only in Draw.</summary>
         class Failing : Component
         {

@@ -71,7 +71,7 @@ namespace SyvaTo
                 {
                     // Yaw of 90 degrees faces the avatar left and 270 faces it right.
                     this.Avatar.Avatar.Rotation = new Vector3(0, MathHelper.ToRadians(90), 0);
-                    this.Avatar.Avatar.Play(AvatarAnimation.Idle);
+                    this.Avatar.Avatar.Play(AvatarAnimation.Running);
                     // Each frame adds 1 to X velocity and caps it at 5 either way; Y and Z are
                     // kept.
                     if (this.PhysicsObject.Body.Velocity.X > -5)
@@ -89,7 +89,7 @@ namespace SyvaTo
                     if (Engine.Input.IsAnyNewButtonHold(Buttons.LeftThumbstickRight, PlayerIndex.One, out x) || Engine.Input.IsAnyNewButtonHold(Buttons.DPadRight, PlayerIndex.One, out x))
                     {
                         this.Avatar.Avatar.Rotation = new Vector3(0, MathHelper.ToRadians(270), 0f);
-                        this.Avatar.Avatar.Play(AvatarAnimation.Idle);
+                        this.Avatar.Avatar.Play(AvatarAnimation.Running);
                         if (this.PhysicsObject.Body.Velocity.X < 5)
                         {
                             this.PhysicsObject.Body.Velocity += new Vector3(1, 0, 0);
@@ -103,9 +103,9 @@ namespace SyvaTo
                     else
                     {
 
-                        // The Running animation plays only when neither direction is held, and
-                        // Idle plays while moving.
-                        this.Avatar.Avatar.Play(AvatarAnimation.Running);
+                        // The Idle animation plays when neither direction is held, and Running
+                        // plays while moving.
+                        this.Avatar.Avatar.Play(AvatarAnimation.Idle);
                     }
 
                 }

@@ -46,7 +46,7 @@ namespace SyvaTo
                 {
                     // Facing left is a 90 degree yaw, facing right 270.
                     Avatar.Avatar.Rotation = new Vector3(0, MathHelper.ToRadians(90), 0);
-                    Avatar.Avatar.Play(AvatarAnimation.Idle);
+                    Avatar.Avatar.Play(AvatarAnimation.Running);
                     // Adds 1 to X velocity per frame up to a cap of 5 in either direction; past
                     // the cap X is clamped, Y and Z are kept.
                     if (PhysicsObject.Body.Velocity.X > -5)
@@ -64,7 +64,7 @@ namespace SyvaTo
                     {
 
                         Avatar.Avatar.Rotation = new Vector3(0, MathHelper.ToRadians(270), 0);
-                        Avatar.Avatar.Play(AvatarAnimation.Idle);
+                        Avatar.Avatar.Play(AvatarAnimation.Running);
                         if (PhysicsObject.Body.Velocity.X < 5)
                         {
                             PhysicsObject.Body.Velocity += new Vector3(1, 0f, 0f);
@@ -75,9 +75,9 @@ namespace SyvaTo
 
                     else
                     {
-                        // The running animation plays when neither direction is held, and idle
+                        // The idle animation plays when neither direction is held, and running
                         // plays while moving.
-                        Avatar.Avatar.Play(AvatarAnimation.Running);
+                        Avatar.Avatar.Play(AvatarAnimation.Idle);
                     }
                 }
             }
