@@ -82,7 +82,7 @@ namespace SyvaTo
                             {
                                 // No new sprite is picked while dragging, so a drag that passes
                                 // over another sprite keeps its target.
-                                if (!Moving)
+                                if (!Moving && !Rotating && !Scaling)
                                 {
                                     SelectedSprite = Sprite;
                                     DrawRect(Color.Green, Sprite.Rectangle);
@@ -125,9 +125,9 @@ namespace SyvaTo
                                 {
                                     if (MouseState.LeftButton == ButtonState.Pressed)
                                     {
-                                        // The anchor is the sprite's corner in sprite space, while
-                                        // the mouse below is used without the (-80, -70) shift.
-                                        MousePositionRotSca = new Vector2(SelectedSprite.Rectangle.X, SelectedSprite.Rectangle.Y);
+                                        // The anchor lies the rotation times 100 px left of the
+                                        // mouse, so the drag goes on from the sprite's rotation.
+                                        MousePositionRotSca = new Vector2(MouseState.X - SelectedSprite.Rotation * 100, MouseState.Y);
                                         Rotating = true;
                                     }
                                     break;
@@ -136,7 +136,7 @@ namespace SyvaTo
                                 {
                                     if (MouseState.LeftButton == ButtonState.Pressed)
                                     {
-                                        MousePositionRotSca = new Vector2(SelectedSprite.Rectangle.X, SelectedSprite.Rectangle.Y);
+                                        MousePositionRotSca = new Vector2(MouseState.X - SelectedSprite.Scale * 100, MouseState.Y);
                                         Scaling = true;
                                     }
                                     break;
