@@ -152,6 +152,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ThreeDimensionalCursorTurnsATurnedBoxOn()
+        {
+            // The middle box is turned 30 degrees before it is picked in rotate mode; L turns it on.
+            string output = Run("wait 1\npress D2\nmouse 480 370 left\nwait 1\nmouse 480 370\nhold 3 L\nwait 1\n", line =>
+            {
+                if (line == 0)
+                    Engine.Services.GetService<ThreeDimensionalCursor>().List.Last().Rotation = Matrix.CreateRotationY(MathHelper.ToRadians(30));
+            });
+            Assert.Contains("picked: Rotate 0 0 0 yaw 30 scale 1 1 1 | ", output);
+            Assert.Contains("picked: Rotate 0 0 0 yaw 45 scale 1 1 1 | ", output);
+        }
+
+        [Fact]
         public void ComponentsMoveTheActorShootAndPlayBonesAndFade()
         {
             string output = Run("hold 30 LeftThumbstickUp\nwait 1\npress RightTrigger\nwait 250\n");

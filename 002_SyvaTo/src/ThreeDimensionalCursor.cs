@@ -19,6 +19,7 @@ namespace SyvaTo
 
         public TransformationMode Mode = TransformationMode.Move;
         Vector3 Rot = new Vector3();
+        Matrix RotStart = Matrix.Identity;
 
         
 
@@ -53,7 +54,8 @@ namespace SyvaTo
                     if (RayIntersectsModel(Ray, List[i].Model, List[i].World, List[i].AbsolutTransforms))
                     {
                         // Restores the old selection to full opacity and marks the new one at
-                        // half; rotation restarts from zero for each new selection.
+                        // half; rotation restarts from zero for each new selection, on top of the
+                        // rotation the object has.
                         if (SelectedObject != List[i])
                         {
                             if(SelectedObject!=null)
@@ -61,6 +63,7 @@ namespace SyvaTo
                             SelectedObject = List[i];
                             SelectedObject.Alpha = 0.5f;
                             Rot = Vector3.Zero;
+                            RotStart = SelectedObject.Rotation;
                         }
 
                     }
@@ -132,9 +135,9 @@ namespace SyvaTo
                         {
                             Rot.Z -= (MathHelper.ToRadians(5));
                         }
-                        // Rotation is replaced from the accumulated angles, not added to the
-                        // object's current rotation.
-                        SelectedObject.Rotation = Rota;
+                        // Rotation is the object's rotation at selection turned by the
+                        // accumulated angles.
+                        SelectedObject.Rotation = RotStart * Rota;
                         break;
                     case TransformationMode.Scale:
                         // Scale steps are 0.2 per axis with no lower bound, so repeated J, O or K
