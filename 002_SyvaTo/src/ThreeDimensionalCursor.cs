@@ -245,10 +245,10 @@ namespace SyvaTo
         {
             BoundingSphere transformedSphere;
 
-            // The radius becomes the largest transformed component of (r, r, r); for r = 1 and a
-            // scale of (2, 1, 3) the new radius is 3.
+            // The radius grows by the longest of the transform's axes; for r = 1 and a scale of
+            // (2, 1, 3) the new radius is 3.
             Vector3 Scal = new Vector3(sphere.Radius, sphere.Radius, sphere.Radius);
-            Scal = Vector3.TransformNormal(Scal, transform);
+            Scal *= new Vector3(transform.Right.Length(), transform.Up.Length(), transform.Forward.Length());
 
             transformedSphere.Radius = Math.Max(Scal.X, Math.Max(Scal.Y, Scal.Z));
             transformedSphere.Center = Vector3.Transform(sphere.Center, transform);
