@@ -176,10 +176,10 @@ namespace SyvaTo
                     string[] data = str.Split(":".ToCharArray());
                     List<string> list = new List<string>();
                     // Part 0 is the tag, so it is skipped. "List.string:" with nothing after it
-                    // loads as one empty string.
+                    // loads as an empty list.
                     for (int i = 0; i < data.Count(); i++)
                     {
-                        if (i != 0)
+                        if (i != 0 && str != "List.string:")
                         {
                             list.Add(data[i]);
                         }
