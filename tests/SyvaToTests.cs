@@ -141,14 +141,14 @@ namespace Tests
         [Fact]
         public void TwoDimensionalCursorTurnsAndScalesTheSpriteItHolds()
         {
-            // Click "Start", drag 100 px right, then down over "Options", and let go.
-            string Drag = "wait 1\nmouse 140 175 left\nwait 1\nmouse 240 175 left\nwait 1\nmouse 140 225 left\nwait 1\nmouse 140 225\nwait 1\n";
+            // Click "Start", drag 10 px right within it, on to 100 px, then down over "Options", and let go.
+            string Drag = "wait 1\nmouse 140 175 left\nwait 1\nmouse 150 175 left\nwait 1\nmouse 240 175 left\nwait 1\nmouse 140 225 left\nwait 1\nmouse 140 225\nwait 1\n";
             TwoDimensionalCursor Cursor = null;
             string output = Run(Drag, line => { if (line == 0) (Cursor = Engine.Services.GetService<TwoDimensionalCursor>()).Mode = TransformationMode.Rotate; });
-            Assert.Equal(new[] { "0", "57.295776", "0" }, Values(output, "Rotation: "));
+            Assert.Equal(new[] { "0", "5.7295775", "57.295776", "0" }, Values(output, "Rotation: "));
             Assert.Equal("Start", Cursor.SelectedSprite.Text);
             output = Run(Drag, line => { if (line == 0) Engine.Services.GetService<TwoDimensionalCursor>().Mode = TransformationMode.Scale; });
-            Assert.Equal(new[] { "0.5", "1.5", "0.5" }, Values(output, "Scale: "));
+            Assert.Equal(new[] { "0.5", "0.6", "1.5", "0.5" }, Values(output, "Scale: "));
         }
 
         [Fact]

@@ -107,7 +107,7 @@ namespace SyvaTo
             #region Move, Rotate and Scale
             if (SelectedSprite != null)
             {
-                if (!Moving)
+                if (!Moving && !Rotating && !Scaling)
                 {
                     if (TestMouse(SelectedSprite.Rectangle))
                     {
