@@ -47,6 +47,9 @@ namespace SyvaTo
             if (Object is Vector2)
             {
                 Vector2 vec2 = (Vector2)Object;
+                // Outside the editor both parts are halved, as GetData doubles them there.
+                if (Serializer.Editor == false)
+                    vec2 = new Vector2(vec2.X / 2f, vec2.Y / 2f);
 
                 string str = "Vector2:" + vec2.X.ToString(CultureInfo.GetCultureInfo("en-US")) + ":" + vec2.Y.ToString(CultureInfo.GetCultureInfo("en-US"));
 
@@ -173,10 +176,10 @@ namespace SyvaTo
                     string[] data = str.Split(":".ToCharArray());
                     List<string> list = new List<string>();
                     // Part 0 is the tag, so it is skipped. "List.string:" with nothing after it
-                    // loads as one empty string.
+                    // loads as an empty list.
                     for (int i = 0; i < data.Count(); i++)
                     {
-                        if (i != 0)
+                        if (i != 0 && str != "List.string:")
                         {
                             list.Add(data[i]);
                         }
