@@ -44,6 +44,7 @@ namespace IxvoRio
                 this.aktuellerTitel = this.soundBank.GetCue("jericho");
                 this.aktuellerTitel.Play();
             }
+            this.audioEngine.Update();
             base.Update(gameTime);
         }
 

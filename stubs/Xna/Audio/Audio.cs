@@ -8,6 +8,8 @@ namespace Microsoft.Xna.Framework.Audio
     public class AudioEngine
     {
         public AudioEngine(string settingsFile) { }
+
+        public void Update() { }
     }
 
     public class WaveBank
