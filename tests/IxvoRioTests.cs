@@ -167,6 +167,13 @@ namespace Tests
         }
 
         [Fact]
+        public void KeyboardSteeringWhileReversingKeepsReversing()
+        {
+            Play(ToMenu + "press Enter\nhold 150 S\nhold 20 S A\n", (g, t) => { }, g =>
+                Assert.True(Vector3.Dot(g.Buggies[0].Body.Velocity, g.Buggies[0].Body.Orientation.Right) < -1, "reversing"));
+        }
+
+        [Fact]
         public void BasketGivesOneItemThrownItemsFallAndTheTetrapakBoosts()
         {
             int before = -1, picked = -1;

@@ -317,6 +317,7 @@ namespace IxvoRio
         {
             body.DisableBody();
             body.Velocity = new Vector3(0, 0, 0);
+            body.AngularVelocity = new Vector3(0, 0, 0);
             Matrix orientation = Matrix.Identity;
             orientation.Up = new Vector3(0.0f, 1.0f, 0.0f);
             orientation.Right = new Vector3(-1.0f, 0, 0);
@@ -566,9 +567,11 @@ namespace IxvoRio
                                                 body.Orientation;
 
                             Vector3 direction = body.Orientation.Right;
+                            // As on the gamepad path, moving backwards keeps the speed pointed Left,
+                            // so turning while reversing does not flip the motion forward.
+                            if (Vector3.Dot(body.Velocity, direction) < 0)
+                                direction = body.Orientation.Left;
                             direction.Normalize();
-                            // Keyboard steering always aligns speed with Right, so turning while
-                            // reversing flips the motion forward, unlike the gamepad path.
                             body.Velocity = direction * body.Velocity.Length();
                             PhysicsBody.SetActive();
                         }

@@ -103,6 +103,13 @@ namespace JigLibX.Physics
             set { velocity = value; if (rb != null && !immovable) rb.Velocity = J.V(value); }
         }
 
+        /// <summary>A body out of the simulation keeps no spin: EnableBody starts it at rest.</summary>
+        public Vector3 AngularVelocity
+        {
+            get { return rb == null ? Vector3.Zero : J.X(rb.AngularVelocity); }
+            set { if (rb != null && !immovable) rb.AngularVelocity = J.V(value); }
+        }
+
         public float Mass
         {
             get { return mass; }
