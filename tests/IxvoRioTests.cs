@@ -219,6 +219,21 @@ namespace Tests
         }
 
         [Fact]
+        public void SplitScreenViewsFitTheScreenAndCullOnlyWhatIsOutOfView()
+        {
+            Play(ToMenu + "press Right\npress Enter\nwait 30\n", (g, t) => { }, g =>
+            {
+                Camera cam = g.Camera; // player two's, drawn last
+                Assert.Equal(720, cam.Viewport.Y + cam.Viewport.Height);
+                // A point the projection shows three quarters of the way out to the side.
+                Matrix eye = Matrix.Invert(cam.View);
+                Assert.True(cam.pointInFrustum(cam.Position + eye.Forward * 100 + eye.Right * (75 / cam.Projection.M11)), "side");
+                // A large box around the camera has every corner out of view but fills it.
+                Assert.True(cam.boundingBoxInFrustum(new BoundingBox(new Vector3(-1000), new Vector3(1000)), cam.Position), "box");
+            });
+        }
+
+        [Fact]
         public void DeviceSettingsComeFromTheDisplay()
         {
             // The stand-in's display is 1280 wide: 1280x720 with four samples.

@@ -154,14 +154,16 @@ namespace IxvoRio
                 if (activePlayer == GameProperties.PLAYERS.PLAYER2)
                 {
                     viewport.Height = vp.Height / 2;
-                    // The lower half starts one pixel below the midpoint; e.g. a 600-pixel-high
-                    // screen gives a top view at rows 0 to 299 and a bottom view starting at row
-                    // 301.
-                    viewport.Y = vp.Height / 2 + 1;
+                    // The lower half starts at the midpoint; e.g. a 600-pixel-high screen gives a
+                    // top view at rows 0 to 299 and a bottom view at rows 300 to 599.
+                    viewport.Y = vp.Height / 2;
                     projection = Matrix.CreatePerspectiveFieldOfView(fieldOfView,
                         aspectRatio * 2.0f, nearPlaneDistance, farPlaneDistance);
                 }
             }
+            // The culling frustum is as wide as this camera's own viewport.
+            nearPlaneWidth = nearPlaneHeight * viewport.AspectRatio;
+            farPlaneWidth = farPlaneHeight * viewport.AspectRatio;
         }
 
 
@@ -190,8 +192,8 @@ namespace IxvoRio
 
             
 
-            // Frustum plane sizes are fixed here from the constructor's field of view and aspect
-            // ratio, so they do not follow later changes from SetScreen or FieldOfView.
+            // Frustum plane sizes are set here from the constructor's field of view and aspect
+            // ratio; SetScreen sets the widths again, and later FieldOfView changes are not followed.
             nearPlaneHeight = 2.0f * (float)Math.Tan((double)(fieldOfView / 2.0f)) * nearPlaneDistance;
             nearPlaneWidth = nearPlaneHeight * aspectRatio;
             // With a 45 degree field of view, tan(22.5 degrees) is about 0.414, so the near plane
@@ -351,8 +353,9 @@ namespace IxvoRio
         }
    
         /// <summary>
-        /// Returns true if any of the eight corners, offset by _position, lies inside the frustum.
-        /// A box that spans the view with all corners outside still counts as outside.
+        /// Returns true if any of the eight corners, offset by _position, lies inside the frustum,
+        /// or else if no frustum plane has the whole box behind it, so a box that spans the view
+        /// counts as inside.
         /// </summary>
         public bool boundingBoxInFrustum(BoundingBox _bounds, Vector3 _position)
         {
@@ -372,8 +375,18 @@ namespace IxvoRio
                 return true;
             if (pointInFrustum(_position + new Vector3(_bounds.Max.X, _bounds.Max.Y, _bounds.Max.Z))) 
                 return true;
-            
-            return false;
+
+            // The box is wholly behind a plane when its corner farthest along that plane's normal is.
+            Vector3[] normals = { nearPlane_normal, farPlane_normal, bottomPlane_normal, upperPlane_normal, rightPlane_normal, leftPlane_normal };
+            Vector3[] points = { nc, fc, nbl, ntl, ntr, ntl };
+            for (int i = 0; i < normals.Length; i++)
+            {
+                Vector3 corner = new Vector3(normals[i].X >= 0 ? _bounds.Max.X : _bounds.Min.X,
+                    normals[i].Y >= 0 ? _bounds.Max.Y : _bounds.Min.Y, normals[i].Z >= 0 ? _bounds.Max.Z : _bounds.Min.Z);
+                if (distancePointToPlane(normals[i], points[i], _position + corner) < 0)
+                    return false;
+            }
+            return true;
         }
         /// <summary>
         /// A sphere is rejected only when its centre lies more than _radius behind some plane.
