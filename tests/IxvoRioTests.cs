@@ -243,6 +243,8 @@ namespace Tests
                 Assert.Equal(1280, p.BackBufferWidth);
                 Assert.Equal(720, p.BackBufferHeight);
                 Assert.Equal(MultiSampleType.FourSamples, p.MultiSampleType);
+                // The stand-in reports one quality level, so 0 is the only valid one.
+                Assert.Equal(0, p.MultiSampleQuality);
             });
         }
     }

@@ -57,21 +57,21 @@ namespace IxvoRio
                     e.GraphicsDeviceInformation.PresentationParameters.BackBufferWidth = 1280;
                     e.GraphicsDeviceInformation.PresentationParameters.BackBufferHeight = 720;
                 }
-            // Tries four samples, then two. If neither is supported, the multisample settings stay
-            // as they were.
+            // Tries four samples, then two, at the highest quality level the adapter reports. If
+            // neither is supported, the multisample settings stay as they were.
             if (adapter.CheckDeviceMultiSampleType(DeviceType.Hardware, format, false, MultiSampleType.FourSamples, out quality))
             {
-                e.GraphicsDeviceInformation.PresentationParameters.MultiSampleQuality = 1;
+                e.GraphicsDeviceInformation.PresentationParameters.MultiSampleQuality = quality - 1;
                 e.GraphicsDeviceInformation.PresentationParameters.MultiSampleType = MultiSampleType.FourSamples;
             }
             else if (adapter.CheckDeviceMultiSampleType(DeviceType.Hardware, format, false, MultiSampleType.TwoSamples, out quality))
             {
-                e.GraphicsDeviceInformation.PresentationParameters.MultiSampleQuality = 1;
+                e.GraphicsDeviceInformation.PresentationParameters.MultiSampleQuality = quality - 1;
                 e.GraphicsDeviceInformation.PresentationParameters.MultiSampleType = MultiSampleType.TwoSamples;
             }
             // If this format is unsupported, the automatic depth buffer settings are left
             // unchanged.
-            if (adapter.CheckDeviceFormat(DeviceType.Hardware, adapter.CurrentDisplayMode.Format, TextureUsage.None, QueryUsages.None, ResourceType.RenderTarget, DepthFormat.Depth24Stencil8Single))
+            if (adapter.CheckDeviceFormat(DeviceType.Hardware, adapter.CurrentDisplayMode.Format, TextureUsage.None, QueryUsages.None, ResourceType.DepthStencilBuffer, DepthFormat.Depth24Stencil8Single))
             {
                 e.GraphicsDeviceInformation.PresentationParameters.AutoDepthStencilFormat = DepthFormat.Depth24Stencil8Single;
                 e.GraphicsDeviceInformation.PresentationParameters.EnableAutoDepthStencil = true;

@@ -27,7 +27,7 @@ namespace Microsoft.Xna.Framework.Graphics
     [Flags]
     public enum QueryUsages { None = 0 }
 
-    public enum ResourceType { RenderTarget = 7 }
+    public enum ResourceType { DepthStencilBuffer = 1, RenderTarget = 7 }
 
     public enum PrimitiveType { LineList = 1 }
 
