@@ -188,9 +188,10 @@ namespace IxvoRio
                             shader.normalTexture.SetValue(normaltextures[i_kD]);
                         }
                         meshPart.Effect = shader;
-                        // The technique is set again after the device checks, so it is
-                        // PerPixelNormalTechnique when the mesh is drawn in either pass.
-                        shader.CurrentTechnique = shader.Techniques["PerPixelNormalTechnique"];
+                        // The technique is set again for the screen pass only, so the depth pass
+                        // keeps DepthMap.
+                        if (game.RenderDevice == GameProperties.RENDERDEVICE.SCREEN)
+                            shader.CurrentTechnique = shader.Techniques["PerPixelNormalTechnique"];
                     }
                     mesh.Draw();
                 }
