@@ -205,6 +205,8 @@ namespace Tests
                     g.setActiveItem(4);
                     g.shotItem(t, PlayerIndex.One);
                     boostOn = buggie.MilkaShaderActive;
+                    // off the basket, which comes back after five seconds
+                    buggie.Body.Position = GameProperties.Instance.BUGGIE_INIT_POSITION;
                 }
                 if (r == 300 + 9 * 60)
                     boostLater = buggie.MilkaShaderActive;
@@ -216,6 +218,31 @@ namespace Tests
             Assert.InRange(thrownY - buggieY, 9f, 11f);
             Assert.True(fallenY < thrownY - 5, "the pitchfork falls");
             Assert.True(boostOn && boostLater && boostEnded, "the tetrapak boosts for its seconds");
+        }
+
+        [Fact]
+        public void BasketHidesWhenTakenAndComesBackFiveSecondsLater()
+        {
+            // Taken in second 56, so the five seconds run past the full minute.
+            bool hidden = false, shown = false;
+            Vector3 korb = GameProperties.Instance.KORBPOSITIONS_IDS[0];
+            Play(ToMenu + "press Down\npress Right\npress Enter\nwait 3700\n", (g, t) =>
+            {
+                double s = t.TotalRealTime.TotalSeconds;
+                PhysicObject basket = g.Components.OfType<PhysicObject>().Where(o => !(o is Buggie) && !(o is Track))
+                    .OrderBy(o => (o.PhysicsBody.Position - korb).Length()).First();
+                if (s >= 56 && s < 56.1)
+                    g.Buggies[0].Body.Position = new Vector3(korb.X + 6.5f, 1, korb.Z);
+                if (s >= 56.1 && s < 60 && !basket.Visible && !hidden)
+                {
+                    hidden = true;
+                    g.Buggies[0].Body.Position = GameProperties.Instance.BUGGIE_INIT_POSITION;
+                }
+                if (s >= 63 && s < 63.02)
+                    shown = basket.Visible;
+            }, g => { });
+            Assert.True(hidden, "taken");
+            Assert.True(shown, "back");
         }
 
         [Fact]

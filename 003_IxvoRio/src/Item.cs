@@ -116,14 +116,15 @@ namespace IxvoRio
             }      
 
             // show item again after collision
-            if (!this.Visible && this.visibleStartTime + 5 < _gameTime.TotalRealTime.Seconds)
+            if (!this.Visible && this.visibleStartTime + 5 < (int)_gameTime.TotalRealTime.TotalSeconds)
             {
                 this.body.Immovable = false;
+                this.Visible = true;
             }
 
-            // Only an active body touching at least two things counts, e.g. the ground plus a
-            // buggy.
-            if (body.IsActive && collision.Collisions.Count >= 2)
+            // Only a shown, active body touching at least two things counts, e.g. the ground plus
+            // a buggy.
+            if (this.Visible && body.IsActive && collision.Collisions.Count >= 2)
             {
                 if (this.name == "korb")
                 {
@@ -133,8 +134,8 @@ namespace IxvoRio
                         // set several times in one frame.
                         test++;
 
-                        this.visibleStartTime = _gameTime.TotalRealTime.Seconds;
-                        this.Enabled = false;
+                        this.visibleStartTime = (int)_gameTime.TotalRealTime.TotalSeconds;
+                        this.Visible = false;
                         // A new power-up is only handed out while none is active, so a second hit
                         // cannot replace the one already held.
                         if (((Game)base.Game).ActiveItem == 0)
