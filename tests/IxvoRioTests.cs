@@ -109,16 +109,19 @@ namespace Tests
         {
             public int RaceFrame = -1;
             public Action<Race, GameTime> Step = delegate { };
+            public Action<Race> Starting = delegate { };
 
             protected override void Update(GameTime gameTime)
             {
+                if (Gamestate == GameProperties.GAMESTATES.NOTSTARTED)
+                    Starting(this);
                 if (Gamestate == GameProperties.GAMESTATES.IMHUEHNERSTALL || Gamestate == GameProperties.GAMESTATES.INDERSAUEREI)
                     Step(this, gameTime);
                 base.Update(gameTime);
             }
         }
 
-        static string Play(string input, Action<Race, GameTime> step, Action<Race> after)
+        static string Play(string input, Action<Race, GameTime> step, Action<Race> after, Action<Race> starting = null)
         {
             TextReader oldIn = Console.In;
             TextWriter oldOut = Console.Out;
@@ -131,6 +134,7 @@ namespace Tests
                 using (Race game = new Race())
                 {
                     game.Step = (g, t) => { g.RaceFrame++; step(g, t); };
+                    game.Starting = starting ?? game.Starting;
                     game.Run();
                     after(game);
                 }
@@ -164,6 +168,22 @@ namespace Tests
             Assert.Equal(60, FrameOf(output, @"2 \| ") - FrameOf(output, @"1 \| "));
             Assert.Equal(60, FrameOf(output, @"3 \| ") - FrameOf(output, @"2 \| "));
             Assert.Contains("1. Runde: 00:01:000 | 2. Runde: 00:01:000 | 3. Runde: 00:01:000 | Gesamtzeit: 00:03:000", output);
+        }
+
+        [Fact]
+        public void ASecondRaceCountsItsOwnLapsOnItsOwnTrack()
+        {
+            // As above, a lap every 60 frames; Escape leaves the first results for a second race.
+            string output = Play(ToMenu + "press Enter\nwait 300\npress Escape\nwait 5\npress Enter\nwait 300\n", (g, t) =>
+            {
+                Assert.Single(g.Components.OfType<Track>());
+                g.Buggies[0].Body.Velocity = Vector3.Zero;
+                if (g.RaceFrame % 60 == 0)
+                    g.Buggies[0].Body.Position = GameProperties.Instance.LAPCOUNTER_TRACK_HS;
+                if (g.RaceFrame % 60 == 5)
+                    g.Buggies[0].Body.Position = GameProperties.Instance.BUGGIE_INIT_POSITION;
+            }, g => Assert.Equal(GameProperties.GAMESTATES.RESULTS, g.Gamestate));
+            Assert.Equal(2, Regex.Matches(output, "Gesamtzeit").Count);
         }
 
         [Fact]
@@ -258,6 +278,32 @@ namespace Tests
                 // A large box around the camera has every corner out of view but fills it.
                 Assert.True(cam.boundingBoxInFrustum(new BoundingBox(new Vector3(-1000), new Vector3(1000)), cam.Position), "box");
             });
+        }
+
+        [Fact]
+        public void PlayerTwoLeavesWithOnePlayerAndComesBackWithTwo()
+        {
+            // In the one-player race player two's buggie is set inside the counter's sphere for 5
+            // frames every 60 frames; its laps must not end the race.
+            int solo = 0;
+            bool shown = false;
+            Play(ToMenu + "press Right\npress Enter\nwait 5\npress Escape\npress Right\npress Enter\nwait 300\n"
+                + "press Escape\npress Right\npress Enter\nwait 5\n", (g, t) =>
+            {
+                if (g.Players == GameProperties.PLAYERS.PLAYER1 && solo++ % 60 == 0)
+                    g.Buggies[1].Body.Position = GameProperties.Instance.LAPCOUNTER_TRACK_HS;
+                if (g.Players == GameProperties.PLAYERS.PLAYER1 && solo % 60 == 5)
+                    g.Buggies[1].Body.Position = GameProperties.Instance.BUGGIE2_INIT_POSITION;
+                shown = g.Components.Contains(g.Buggies[1]);
+            }, g => { });
+            Assert.True(solo > 250, "the one-player race went on");
+            Assert.True(shown, "player two's buggie is shown again");
+        }
+
+        [Fact]
+        public void ResizeDuringTheStartDelayKeepsTheGameStarting()
+        {
+            Play(ToMenu, (g, t) => { }, g => Assert.Equal(GameProperties.GAMESTATES.MENU, g.Gamestate), g => g.Resize(g, EventArgs.Empty));
         }
 
         [Fact]

@@ -364,8 +364,8 @@ namespace IxvoRio
 
         /// <summary>
         /// Which resources are released depends on the state being left. Leaving MENU unloads
-        /// everything from the content manager. Leaving a track removes only that track's physics
-        /// mesh and component; buggies and baskets stay.
+        /// everything from the content manager. Leaving a track, or the results after it, removes
+        /// only that track's physics mesh and component; buggies and baskets stay.
         /// </summary>
         protected override void UnloadContent()
         {
@@ -376,6 +376,7 @@ namespace IxvoRio
                     content.Unload();
                     base.UnloadContent();
                     break;
+                case GameProperties.GAMESTATES.RESULTS:
                 case GameProperties.GAMESTATES.IMHUEHNERSTALL:
                     track.removePhysicMesh();
                     Components.Remove(track);
@@ -403,6 +404,9 @@ namespace IxvoRio
         {
             // This is how the graphics device gets a new Viewport for us when we call Present.
             defaultViewport = graphics.GraphicsDevice.Viewport;
+            // Before the loading pass there are no cameras yet; they take the viewport then.
+            if (cameras == null)
+                return;
 
             if (menu.SelectedPlayer == 1)
             {
@@ -441,8 +445,7 @@ namespace IxvoRio
                     {
                         case 0:
                             // The second buggie is only removed from Components and stays in the
-                            // buggies list. A later two-player start finds Count == 2 and does not
-                            // add another.
+                            // buggies list; a later two-player selection adds it back.
                             if (buggies.Count == 2)
                                 Components.Remove(buggies[1]);
 
@@ -457,6 +460,8 @@ namespace IxvoRio
                             {
                                 cameras.Add(new Camera(this.graphics, 1, this));
                             }
+                            if (buggies.Count == 2 && !Components.Contains(buggies[1]))
+                                Components.Add(buggies[1]);
 
                             cameras[0].SetScreen(this.defaultViewport, menu.SelectedPlayer, GameProperties.PLAYERS.PLAYER1);
                             cameras[1].SetScreen(this.defaultViewport, menu.SelectedPlayer, GameProperties.PLAYERS.PLAYER2);
@@ -465,7 +470,10 @@ namespace IxvoRio
                     break;
                 case GameProperties.GAMESTATES.RESULTS:
                     if (Keyboard.GetState().IsKeyDown(Keys.Escape))
+                    {
+                        this.callUnloadContent();
                         gamestate = GameProperties.GAMESTATES.MENU;
+                    }
                     break;
                 case GameProperties.GAMESTATES.IMHUEHNERSTALL:
                     // The shadow depth bias is set every frame to a per-track value, 68 here and
@@ -509,7 +517,8 @@ namespace IxvoRio
 
            for (int i = 0; i < cameras.Count; i++)
                 cameras[i].Update(gameTime);
-            for (int i = 0; i < buggies.Count; i++)
+            // Only the buggies of the players racing, one per camera.
+            for (int i = 0; i < cameras.Count; i++)
             {
                 buggies[i].Update(gameTime);
                 // Lap counting runs after the buggie update, so it sees this frame's position.
@@ -720,6 +729,9 @@ namespace IxvoRio
 
         public void callLoadContent(GameProperties.GAMESTATES _newGameState)
         {
+            // Each race counts its laps and times from zero.
+            lapCounter = new LapCounter(this, content.Load<Model>("Models\\startZielCounter"), GameProperties.Instance.LAPCOUNTER_TRACK_HS, spriteBatch, content.Load<SpriteFont>("Arial"));
+            clock = new Clock(spriteBatch, content.Load<SpriteFont>("Arial"), clockPosition);
             this.gamestate = _newGameState;
             this.LoadContent();
         }
