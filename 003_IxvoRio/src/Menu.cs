@@ -137,9 +137,10 @@ namespace IxvoRio
                     _menuSprite.DrawString(_font, text, new Vector2(icon_position.X + 40, icon_position.Y + 5), selectedColor);
                 }
                 else
+                {
                     _menuSprite.Draw(non_active_icon, icon_position, Color.White);
-
-                _menuSprite.DrawString(_font, text, new Vector2(icon_position.X + 40, icon_position.Y + 5), baseColor);
+                    _menuSprite.DrawString(_font, text, new Vector2(icon_position.X + 40, icon_position.Y + 5), baseColor);
+                }
             }
         }
 

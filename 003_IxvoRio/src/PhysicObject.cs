@@ -67,9 +67,8 @@ namespace IxvoRio
         public abstract void LoadTextures(ContentManager _content);
 
         /// <summary>
-        /// Debug outline, drawn only on the screen pass. Each box starts as the whole skin's world
-        /// box and grows to include one primitive, so every drawn box covers at least the whole
-        /// skin.
+        /// Debug outline, drawn only on the screen pass. Each box starts empty and grows to include
+        /// one primitive, so every primitive gets its own box.
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
@@ -77,7 +76,7 @@ namespace IxvoRio
             for (int i = 0; i < numBoxPrimitives; i++)
             {
                 BoundingBox box = new BoundingBox();
-                box = collision.WorldBoundingBox;
+                box = new BoundingBox(new Vector3(float.MaxValue), new Vector3(float.MinValue));
 
                 Primitive boxPrim = collision.GetPrimitiveOldWorld(i);
 
