@@ -109,16 +109,19 @@ namespace Tests
         {
             public int RaceFrame = -1;
             public Action<Race, GameTime> Step = delegate { };
+            public Action<Race> Starting = delegate { };
 
             protected override void Update(GameTime gameTime)
             {
+                if (Gamestate == GameProperties.GAMESTATES.NOTSTARTED)
+                    Starting(this);
                 if (Gamestate == GameProperties.GAMESTATES.IMHUEHNERSTALL || Gamestate == GameProperties.GAMESTATES.INDERSAUEREI)
                     Step(this, gameTime);
                 base.Update(gameTime);
             }
         }
 
-        static string Play(string input, Action<Race, GameTime> step, Action<Race> after)
+        static string Play(string input, Action<Race, GameTime> step, Action<Race> after, Action<Race> starting = null)
         {
             TextReader oldIn = Console.In;
             TextWriter oldOut = Console.Out;
@@ -131,6 +134,7 @@ namespace Tests
                 using (Race game = new Race())
                 {
                     game.Step = (g, t) => { g.RaceFrame++; step(g, t); };
+                    game.Starting = starting ?? game.Starting;
                     game.Run();
                     after(game);
                 }
@@ -167,6 +171,29 @@ namespace Tests
         }
 
         [Fact]
+        public void ASecondRaceCountsItsOwnLapsOnItsOwnTrack()
+        {
+            // As above, a lap every 60 frames; Escape leaves the first results for a second race.
+            string output = Play(ToMenu + "press Enter\nwait 300\npress Escape\nwait 5\npress Enter\nwait 300\n", (g, t) =>
+            {
+                Assert.Single(g.Components.OfType<Track>());
+                g.Buggies[0].Body.Velocity = Vector3.Zero;
+                if (g.RaceFrame % 60 == 0)
+                    g.Buggies[0].Body.Position = GameProperties.Instance.LAPCOUNTER_TRACK_HS;
+                if (g.RaceFrame % 60 == 5)
+                    g.Buggies[0].Body.Position = GameProperties.Instance.BUGGIE_INIT_POSITION;
+            }, g => Assert.Equal(GameProperties.GAMESTATES.RESULTS, g.Gamestate));
+            Assert.Equal(2, Regex.Matches(output, "Gesamtzeit").Count);
+        }
+
+        [Fact]
+        public void KeyboardSteeringWhileReversingKeepsReversing()
+        {
+            Play(ToMenu + "press Enter\nhold 150 S\nhold 20 S A\n", (g, t) => { }, g =>
+                Assert.True(Vector3.Dot(g.Buggies[0].Body.Velocity, g.Buggies[0].Body.Orientation.Right) < -1, "reversing"));
+        }
+
+        [Fact]
         public void BasketGivesOneItemThrownItemsFallAndTheTetrapakBoosts()
         {
             int before = -1, picked = -1;
@@ -198,6 +225,8 @@ namespace Tests
                     g.setActiveItem(4);
                     g.shotItem(t, PlayerIndex.One);
                     boostOn = buggie.MilkaShaderActive;
+                    // off the basket, which comes back after five seconds
+                    buggie.Body.Position = GameProperties.Instance.BUGGIE_INIT_POSITION;
                 }
                 if (r == 300 + 9 * 60)
                     boostLater = buggie.MilkaShaderActive;
@@ -212,6 +241,72 @@ namespace Tests
         }
 
         [Fact]
+        public void BasketHidesWhenTakenAndComesBackFiveSecondsLater()
+        {
+            // Taken in second 56, so the five seconds run past the full minute.
+            bool hidden = false, shown = false;
+            Vector3 korb = GameProperties.Instance.KORBPOSITIONS_IDS[0];
+            Play(ToMenu + "press Down\npress Right\npress Enter\nwait 3700\n", (g, t) =>
+            {
+                double s = t.TotalRealTime.TotalSeconds;
+                PhysicObject basket = g.Components.OfType<PhysicObject>().Where(o => !(o is Buggie) && !(o is Track))
+                    .OrderBy(o => (o.PhysicsBody.Position - korb).Length()).First();
+                if (s >= 56 && s < 56.1)
+                    g.Buggies[0].Body.Position = new Vector3(korb.X + 6.5f, 1, korb.Z);
+                if (s >= 56.1 && s < 60 && !basket.Visible && !hidden)
+                {
+                    hidden = true;
+                    g.Buggies[0].Body.Position = GameProperties.Instance.BUGGIE_INIT_POSITION;
+                }
+                if (s >= 63 && s < 63.02)
+                    shown = basket.Visible;
+            }, g => { });
+            Assert.True(hidden, "taken");
+            Assert.True(shown, "back");
+        }
+
+        [Fact]
+        public void SplitScreenViewsFitTheScreenAndCullOnlyWhatIsOutOfView()
+        {
+            Play(ToMenu + "press Right\npress Enter\nwait 30\n", (g, t) => { }, g =>
+            {
+                Camera cam = g.Camera; // player two's, drawn last
+                Assert.Equal(720, cam.Viewport.Y + cam.Viewport.Height);
+                // A point the projection shows three quarters of the way out to the side.
+                Matrix eye = Matrix.Invert(cam.View);
+                Assert.True(cam.pointInFrustum(cam.Position + eye.Forward * 100 + eye.Right * (75 / cam.Projection.M11)), "side");
+                // A large box around the camera has every corner out of view but fills it.
+                Assert.True(cam.boundingBoxInFrustum(new BoundingBox(new Vector3(-1000), new Vector3(1000)), cam.Position), "box");
+            });
+        }
+
+        [Fact]
+        public void PlayerTwoLeavesWithOnePlayerAndComesBackWithTwo()
+        {
+            // In the one-player race player two's buggie is set inside the counter's sphere for 5
+            // frames every 60 frames; its laps must not end the race.
+            int solo = 0;
+            bool shown = false;
+            Play(ToMenu + "press Right\npress Enter\nwait 5\npress Escape\npress Right\npress Enter\nwait 300\n"
+                + "press Escape\npress Right\npress Enter\nwait 5\n", (g, t) =>
+            {
+                if (g.Players == GameProperties.PLAYERS.PLAYER1 && solo++ % 60 == 0)
+                    g.Buggies[1].Body.Position = GameProperties.Instance.LAPCOUNTER_TRACK_HS;
+                if (g.Players == GameProperties.PLAYERS.PLAYER1 && solo % 60 == 5)
+                    g.Buggies[1].Body.Position = GameProperties.Instance.BUGGIE2_INIT_POSITION;
+                shown = g.Components.Contains(g.Buggies[1]);
+            }, g => { });
+            Assert.True(solo > 250, "the one-player race went on");
+            Assert.True(shown, "player two's buggie is shown again");
+        }
+
+        [Fact]
+        public void ResizeDuringTheStartDelayKeepsTheGameStarting()
+        {
+            Play(ToMenu, (g, t) => { }, g => Assert.Equal(GameProperties.GAMESTATES.MENU, g.Gamestate), g => g.Resize(g, EventArgs.Empty));
+        }
+
+        [Fact]
         public void DeviceSettingsComeFromTheDisplay()
         {
             // The stand-in's display is 1280 wide: 1280x720 with four samples.
@@ -221,6 +316,8 @@ namespace Tests
                 Assert.Equal(1280, p.BackBufferWidth);
                 Assert.Equal(720, p.BackBufferHeight);
                 Assert.Equal(MultiSampleType.FourSamples, p.MultiSampleType);
+                // The stand-in reports one quality level, so 0 is the only valid one.
+                Assert.Equal(0, p.MultiSampleQuality);
             });
         }
     }
