@@ -75,7 +75,7 @@ namespace Tests
         }
 
         [Fact]
-        public void HighScoresShowTheTableCreatedInStorageAndTheExitSignLeaves()
+        public async Task HighScoresShowTheTableCreatedInStorageAndTheExitSignLeaves()
         {
             string output = Run(ToMenu + "hold 24 LeftThumbstickDown\npress A\nwait 3\n"
                 + "hold 66 LeftThumbstickUp\nhold 12 LeftThumbstickRight\npress A\nwait 3\n");
@@ -92,9 +92,9 @@ namespace Tests
                     Enumerable.Range(1, 12).Select(i => new HighScore("Row" + i, 100 - i)).ToList());
             Task<string> run = Task.Run(() => Run(ToMenu + "hold 24 LeftThumbstickDown\npress A\nwait 3\n"
                 + "hold 66 LeftThumbstickUp\nhold 12 LeftThumbstickRight\npress A\nwait 3\n"));
-            Assert.True(run.Wait(TimeSpan.FromMinutes(1)), "the table hangs");
-            Assert.Contains("| Row11 | 89 | Row12 | 88\n", run.Result);
-            Assert.EndsWith(": " + Menu + "\n", run.Result);
+            Assert.True(await Task.WhenAny(run, Task.Delay(TimeSpan.FromMinutes(1))) == run, "the table hangs");
+            Assert.Contains("| Row11 | 89 | Row12 | 88\n", await run);
+            Assert.EndsWith(": " + Menu + "\n", await run);
         }
 
         [Fact]
