@@ -117,6 +117,13 @@ namespace Tests
             Assert.True(output.IndexOf("[A] | Enter | [LTHUMB] | Move", pause) > pause);
         }
 
+        // Menu to the lobby; the given pads join and X starts the round.
+        static string ToRound(params string[] pads)
+        {
+            return "wait 180\npress Start\nwait 5\nhold 20 LeftThumbstickRight\npress A\nwait 10\n" +
+                string.Join("", pads.Select(p => "press " + p + "Start\n")) + "press X\nwait 10\npress Start\n";
+        }
+
         [Fact]
         public void MultiplayerRoundEndsWithTheLastPlayerStanding()
         {
@@ -125,9 +132,7 @@ namespace Tests
             try
             {
                 // Menu to the lobby, both pads join, X starts; player one walks off and falls.
-                string output = Run("wait 180\npress Start\nwait 5\nhold 20 LeftThumbstickRight\npress A\nwait 10\n" +
-                    "press Start\npress 2:Start\npress X\nwait 10\npress Start\nhold 150 LeftThumbstickLeft\nwait 300\n" +
-                    "press Start\nwait 10\n", NewStorage());
+                string output = Run(ToRound("", "2:") + "hold 150 LeftThumbstickLeft\nwait 300\npress Start\nwait 10\n", NewStorage());
 
                 int round = Index(output, "[START] | Start Game");
                 // Player one may land on a block; then the spikes take player two and player one wins.
@@ -140,13 +145,6 @@ namespace Tests
             {
                 Guide.SimulateTrialMode = true;
             }
-        }
-
-        // Menu to the lobby; the given pads join and X starts the round.
-        static string ToRound(params string[] pads)
-        {
-            return "wait 180\npress Start\nwait 5\nhold 20 LeftThumbstickRight\npress A\nwait 10\n" +
-                string.Join("", pads.Select(p => "press " + p + "Start\n")) + "press X\nwait 10\npress Start\n";
         }
 
         [Fact]
