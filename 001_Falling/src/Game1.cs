@@ -105,7 +105,7 @@ namespace Falling
                      // finishes.
                      if (Created == false)
                      {
-                          StartScreen k = new StartScreen();
+                          new StartScreen();
                           Created = true;
                      }
              }
