@@ -22,8 +22,8 @@ namespace Falling
     {
         private int numberPlayers;
         private List<AvatarPlayer> Players = new List<AvatarPlayer>();
-        private PhysicActor LeftWall;
         private PhysicActor RightWall;
+        private PhysicActor LeftWall;
         private PhysicActor Ground;
         List<PhysicActor> ActualBlocks = new List<PhysicActor>();
         List<PhysicActor> Deleting = new List<PhysicActor>();
@@ -69,20 +69,20 @@ namespace Falling
 
             // The walls sit at X = 13 and X = -13 and are 25 units tall, so players stay within
             // the platforms' X range (-10 to 9).
-            LeftWall = new PhysicActor(new BoxObject("Models\\Sbox",
+            RightWall = new PhysicActor(new BoxObject("Models\\Sbox",
               new Vector3(1, 25, 10), new Vector3(1, 25, 10), new Vector3(13, 0, 0)), this);
 
-
-            LeftWall.PhysicsObject.Immovable = true;
-
-            LeftWall.Visible = false;
-
-            RightWall = new PhysicActor(new BoxObject("Models\\sbox",
-            new Vector3(1, 25, 10), new Vector3(1, 25, 10), new Vector3(-13, 0, 0)), this);
 
             RightWall.PhysicsObject.Immovable = true;
 
             RightWall.Visible = false;
+
+            LeftWall = new PhysicActor(new BoxObject("Models\\sbox",
+            new Vector3(1, 25, 10), new Vector3(1, 25, 10), new Vector3(-13, 0, 0)), this);
+
+            LeftWall.PhysicsObject.Immovable = true;
+
+            LeftWall.Visible = false;
           
             Ground = new PhysicActor(new BoxObject("Models\\sbox",
                  new Vector3(5, 1, 10), new Vector3(5, 1, 10), new Vector3(0, 0, 0)), this);
@@ -363,8 +363,8 @@ namespace Falling
                 Camera.Target -= Down;
                 UpKiller.PhysicsObject.Position -= Down;
                 DownKiller.PhysicsObject.Position -= Down;
-                LeftWall.PhysicsObject.Position -= Down;
                 RightWall.PhysicsObject.Position -= Down;
+                LeftWall.PhysicsObject.Position -= Down;
 
                 if (LastBoxPosition.Y > Camera.Position.Y - 30)
                 {

@@ -36,9 +36,9 @@ namespace Falling
 
         AvatarPlayer Player;
 
-        PhysicActor LeftWall;
-
         PhysicActor RightWall;
+
+        PhysicActor LeftWall;
 
         PhysicActor Ground;
 
@@ -127,8 +127,7 @@ namespace Falling
             Player.PhysicsObject.CollisionSkin.callbackFn += new CollisionCallbackFn(Collision);
             Player.Avatar.Scale = new Vector3(2, 2, 2);
 
-            // Despite the names, LeftWall sits at X 13 and RightWall at X -13.
-            LeftWall = new PhysicActor(
+            RightWall = new PhysicActor(
                 new BoxObject(
                     "Models\\Sbox",
                     new Vector3(1, 25, 10),
@@ -136,11 +135,11 @@ namespace Falling
                     new Vector3(13, 0, 0)),
                 this);
 
-            LeftWall.Visible = false;
+            RightWall.Visible = false;
 
-            LeftWall.PhysicsObject.Immovable = true;
+            RightWall.PhysicsObject.Immovable = true;
 
-            RightWall = new PhysicActor(
+            LeftWall = new PhysicActor(
                 new BoxObject(
                     "Models\\sbox",
                     new Vector3(1, 25, 10),
@@ -148,9 +147,9 @@ namespace Falling
                     new Vector3(-13, 0, 0)),
                 this);
 
-            RightWall.Visible = false;
+            LeftWall.Visible = false;
 
-            RightWall.PhysicsObject.Immovable = true;
+            LeftWall.PhysicsObject.Immovable = true;
 
             Ground = new PhysicActor(
                 new BoxObject(
@@ -213,13 +212,13 @@ namespace Falling
                 return true;
             }
 
-            if (skin1.Equals(LeftWall.PhysicsObject.CollisionSkin))
+            if (skin1.Equals(RightWall.PhysicsObject.CollisionSkin))
             {
                 Collid = true;
                 return true;
             }
 
-            if (skin1.Equals(RightWall.PhysicsObject.CollisionSkin))
+            if (skin1.Equals(LeftWall.PhysicsObject.CollisionSkin))
             {
                 Collid = true;
                 return true;
@@ -355,8 +354,8 @@ namespace Falling
                 Camera.Target -= Down;
                 UpKiller.PhysicsObject.Position -= Down;
                 DownKiller.PhysicsObject.Position -= Down;
-                LeftWall.PhysicsObject.Position -= Down;
                 RightWall.PhysicsObject.Position -= Down;
+                LeftWall.PhysicsObject.Position -= Down;
                 meters = (int)-Camera.Position.Y;
 
                 // The next batch is made while the last one is still 30 units below the camera.
