@@ -51,7 +51,6 @@ namespace Falling
                 {
                     // Filled with 11 placeholder entries only when the table is empty, so a failed
                     // file read still leaves a full table to rank against.
-                    string fileName = Path.Combine(StorageContainer.TitleLocation, "savegame.sav");
                     if (HighScores.Count == 0)
                     {
                         HighScores.Clear();
