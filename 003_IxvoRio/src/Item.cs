@@ -34,7 +34,7 @@ namespace IxvoRio
         int visibleStartTime;
 
         // counter for collisions
-        int test;
+        int collisionCount;
 
         // viewfrustum culling informations
         BoundingBox boundingBox;
@@ -132,7 +132,7 @@ namespace IxvoRio
                     {
                         // This runs once for every contact, so the counter and the start time are
                         // set several times in one frame.
-                        test++;
+                        collisionCount++;
 
                         this.visibleStartTime = (int)_gameTime.TotalRealTime.TotalSeconds;
                         this.Visible = false;
