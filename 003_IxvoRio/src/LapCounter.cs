@@ -34,10 +34,10 @@ namespace IxvoRio
             get { return radius; }
         }
 
-        public LapCounter(Game _game, Model _TrackModel, Vector3 _position, SpriteBatch _spriteBatch, SpriteFont _font)
+        public LapCounter(Game _game, Model _model, Vector3 _position, SpriteBatch _spriteBatch, SpriteFont _font)
         {
             this.game = _game;
-            this.model = _TrackModel;
+            this.model = _model;
             this.world = Matrix.Identity;
 
             // init lap text
