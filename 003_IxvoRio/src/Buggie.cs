@@ -338,7 +338,7 @@ namespace IxvoRio
             // on each call.
             force *= mueh;
             acceleration = force / body.Mass + gravitation;
-            body.Velocity += acceleration * (float)_elapsed;
+            body.Velocity += acceleration * _elapsed;
             // Wakes the body so a sleeping buggy reacts to the velocity change.
             body.SetActive();
         }
@@ -457,11 +457,11 @@ namespace IxvoRio
                             thrustAmount = gamepad.Triggers.Right;
                             if (milkaShaderActive)
                             {
-                                force = (body.Orientation.Right) * thrustAmount * (float)GameProperties.Instance.BUGGIE_POWER_BOOST;
+                                force = (body.Orientation.Right) * thrustAmount * GameProperties.Instance.BUGGIE_POWER_BOOST;
                             }
                             else
                             {
-                                force = (body.Orientation.Right) * thrustAmount * (float)GameProperties.Instance.BUGGIE_POWER_FORWARD;
+                                force = (body.Orientation.Right) * thrustAmount * GameProperties.Instance.BUGGIE_POWER_FORWARD;
                             }
 
                         }
@@ -472,7 +472,7 @@ namespace IxvoRio
                             {
                                 thrustAmount = gamepad.Triggers.Left;
                                 // Reverse ignores the boost and always uses BUGGIE_POWER_BACKWARD.
-                                force = (body.Orientation.Left) * thrustAmount * (float)GameProperties.Instance.BUGGIE_POWER_BACKWARD;
+                                force = (body.Orientation.Left) * thrustAmount * GameProperties.Instance.BUGGIE_POWER_BACKWARD;
                             }
                         }
 
@@ -534,11 +534,11 @@ namespace IxvoRio
                             }
                             if (milkaShaderActive)
                             {
-                                force *= (float)GameProperties.Instance.BUGGIE_POWER_BOOST;
+                                force *= GameProperties.Instance.BUGGIE_POWER_BOOST;
                             }
                             else
                             {
-                                force *= (float)GameProperties.Instance.BUGGIE_POWER_FORWARD;
+                                force *= GameProperties.Instance.BUGGIE_POWER_FORWARD;
                             }
                             // Only called while W or S is held, so with the keyboard the
                             // hand-applied gravity is also only added while accelerating.

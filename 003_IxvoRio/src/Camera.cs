@@ -194,11 +194,11 @@ namespace IxvoRio
 
             // Frustum plane sizes are set here from the constructor's field of view and aspect
             // ratio; SetScreen sets the widths again, and later FieldOfView changes are not followed.
-            nearPlaneHeight = 2.0f * (float)Math.Tan((double)(fieldOfView / 2.0f)) * nearPlaneDistance;
+            nearPlaneHeight = 2.0f * (float)Math.Tan(fieldOfView / 2.0f) * nearPlaneDistance;
             nearPlaneWidth = nearPlaneHeight * aspectRatio;
             // With a 45 degree field of view, tan(22.5 degrees) is about 0.414, so the near plane
             // is about 0.83 high at distance 1 and the far plane about 82843 high at 100000.
-            farPlaneHeight = 2.0f * (float)Math.Tan((double)(fieldOfView / 2.0f)) * farPlaneDistance;
+            farPlaneHeight = 2.0f * (float)Math.Tan(fieldOfView / 2.0f) * farPlaneDistance;
             farPlaneWidth = farPlaneHeight * aspectRatio;
         }
         #endregion
