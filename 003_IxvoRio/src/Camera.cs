@@ -437,9 +437,7 @@ namespace IxvoRio
         private float distancePointToPlane(Vector3 _planeNormal, Vector3 _planePoint, Vector3 _point)
         {
             float d = -1 * Vector3.Dot(_planeNormal, _planePoint);
-            float result = Vector3.Dot(_planeNormal, _point) + d;
-
-            return result;
+            return Vector3.Dot(_planeNormal, _point) + d;
         }
         #endregion
     }

@@ -44,8 +44,7 @@ namespace IxvoRio
             {
                 case CLOCK.NOTSTARTED: return; // Nothing to do.                
                 case CLOCK.RUNNING: //Timer wird aktualisiert
-                    TimeSpan current = _gameTime.TotalRealTime - startTime;
-                    time.TextString = getDrawableString(current);
+                    time.TextString = getDrawableString(_gameTime.TotalRealTime - startTime);
                     break;
                 case CLOCK.PAUSE: return;
                 case CLOCK.STOPPED: return;  

@@ -307,7 +307,6 @@ namespace IxvoRio
         public void DrawLoadingScreen()
         {
             graphics.Clear(Color.White);
-            Rectangle size = new Rectangle(0, 0, 1024, 512);
 
             loadingSprite.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack, SaveStateMode.SaveState);
 
@@ -324,7 +323,6 @@ namespace IxvoRio
         public void DrawCreditsScreen()
         {
             graphics.Clear(Color.White);
-            Rectangle size = new Rectangle(0, 0, 1024, 512);
 
             loadingSprite.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack, SaveStateMode.SaveState);
 

@@ -75,8 +75,7 @@ namespace IxvoRio
             int numBoxPrimitives = collision.NumPrimitives;
             for (int i = 0; i < numBoxPrimitives; i++)
             {
-                BoundingBox box = new BoundingBox();
-                box = new BoundingBox(new Vector3(float.MaxValue), new Vector3(float.MinValue));
+                BoundingBox box = new BoundingBox(new Vector3(float.MaxValue), new Vector3(float.MinValue));
 
                 Primitive boxPrim = collision.GetPrimitiveOldWorld(i);
 
