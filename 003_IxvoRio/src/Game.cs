@@ -318,7 +318,7 @@ namespace IxvoRio
 
                         lapCounter = new LapCounter(this, content.Load<Model>("Models\\startZielCounter"), GameProperties.Instance.LAPCOUNTER_TRACK_HS, spriteBatch, content.Load<SpriteFont>("Arial"));
 
-                        activeItem = 0;
+                        activeItem = GameProperties.ITEMS.NONE;
                         // Only the KORBHSPOSITIONS.Length slots are filled here, with the first
                         // track's positions; the track cases move them later.
                         korbList = new Item[GameProperties.Instance.ITEMCOUNT];
@@ -754,7 +754,7 @@ namespace IxvoRio
         {
             int player = (int)_player;
             int item = activeItem;
-            activeItem = 0;
+            activeItem = GameProperties.ITEMS.NONE;
 
             switch (item)
             {

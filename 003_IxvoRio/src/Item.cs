@@ -138,7 +138,7 @@ namespace IxvoRio
                         this.Visible = false;
                         // A new power-up is only handed out while none is active, so a second hit
                         // cannot replace the one already held.
-                        if (((Game)base.Game).ActiveItem == 0)
+                        if (((Game)base.Game).ActiveItem == GameProperties.ITEMS.NONE)
                         {
                             // A new Random is seeded from the clock, so instances made close
                             // together can give the same values; Next(4)+1 gives a value from 1 to

@@ -14,10 +14,10 @@ namespace IxvoRio
         /// Each array holds one entry per player, indexed by the player value, so only two players
         /// are supported.
         /// </summary>
-        bool[] inside = new bool[2];
+        bool[] inside = new bool[(int)GameProperties.PLAYERS.MAX_PLAYER_COUNT];
         Text[] lapText;
         Game game;
-        int[] laps = new int[2];
+        int[] laps = new int[(int)GameProperties.PLAYERS.MAX_PLAYER_COUNT];
 
         public int[] Laps
         {
@@ -41,7 +41,7 @@ namespace IxvoRio
             this.world = Matrix.Identity;
 
             // init lap text
-            this.lapText = new Text[2];          
+            this.lapText = new Text[(int)GameProperties.PLAYERS.MAX_PLAYER_COUNT];          
             // Lap labels sit 154 pixels in from the right edge of the back buffer, at y 25 for one
             // player and y 125 for the other.
             this.lapText[0] = new Text(laps[0].ToString(), _spriteBatch, _font, new Vector2(GameProperties.Instance.PREFERREDBACKPUFFERWIDTH - 90 - 64, 25));

@@ -38,7 +38,7 @@ namespace IxvoRio
         private Texture2D hudEi;
 
         //Menu
-        private MenuItem[] menuItem = new MenuItem[9];
+        private MenuItem[] menuItem = new MenuItem[(int)GameProperties.MENUITEMS.MENUITEM_COUNT];
         /// <summary>
         /// false means the player-count row is active and true means the track row is active. Up
         /// and Down only flip it, because there are just two groups.
@@ -345,7 +345,7 @@ namespace IxvoRio
             menuSprite.DrawString(font, "IxvoRio", new Vector2(300, 30), Color.Black);
 
             //Draws Menu items
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < (int)GameProperties.MENUITEMS.MENUITEM_COUNT; i++)
                 menuItem[i].Draw(menuSprite, font);
 
             //draw Text
