@@ -34,7 +34,7 @@ namespace IxvoRio
         int visibleStartTime;
 
         // counter for collisions
-        int test;
+        int collisionCount;
 
         // viewfrustum culling informations
         BoundingBox boundingBox;
@@ -132,13 +132,13 @@ namespace IxvoRio
                     {
                         // This runs once for every contact, so the counter and the start time are
                         // set several times in one frame.
-                        test++;
+                        collisionCount++;
 
                         this.visibleStartTime = (int)_gameTime.TotalRealTime.TotalSeconds;
                         this.Visible = false;
                         // A new power-up is only handed out while none is active, so a second hit
                         // cannot replace the one already held.
-                        if (((Game)base.Game).ActiveItem == 0)
+                        if (((Game)base.Game).ActiveItem == GameProperties.ITEMS.NONE)
                         {
                             // A new Random is seeded from the clock, so instances made close
                             // together can give the same values; Next(4)+1 gives a value from 1 to
