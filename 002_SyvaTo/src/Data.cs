@@ -126,15 +126,15 @@ namespace SyvaTo
                 if (str.StartsWith("Vector2:"))
                 {
                     string[] data = str.Split(":".ToCharArray());
-                    Vector2 vec3;
+                    Vector2 vec2;
                     // Outside the editor both parts are doubled: "Vector2:3:4" loads as (6, 8) in
                     // the game and as (3, 4) in the editor.
                     if(Serializer.Editor == false)
-                    vec3 = new Vector2(float.Parse(data[1], CultureInfo.GetCultureInfo("en-US")) * 2f, float.Parse(data[2], CultureInfo.GetCultureInfo("en-US")) * 2f);
+                    vec2 = new Vector2(float.Parse(data[1], CultureInfo.GetCultureInfo("en-US")) * 2f, float.Parse(data[2], CultureInfo.GetCultureInfo("en-US")) * 2f);
                     else
-                        vec3 = new Vector2(float.Parse(data[1], CultureInfo.GetCultureInfo("en-US")), float.Parse(data[2], CultureInfo.GetCultureInfo("en-US")));
+                        vec2 = new Vector2(float.Parse(data[1], CultureInfo.GetCultureInfo("en-US")), float.Parse(data[2], CultureInfo.GetCultureInfo("en-US")));
 
-                    Object = vec3;
+                    Object = vec2;
                 }
 
                 if (str.StartsWith("Vector3:"))

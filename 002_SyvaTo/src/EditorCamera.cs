@@ -69,9 +69,9 @@ namespace SyvaTo
             Position += Pos;
 
 
-            Vector3 cameraOriginalTarget = new Vector3(0, 1, 0);
+            Vector3 cameraUpVector = new Vector3(0, 1, 0);
 
-            cameraOriginalTarget = Vector3.Transform(cameraOriginalTarget, cameraRotation);
+            cameraUpVector = Vector3.Transform(cameraUpVector, cameraRotation);
 
             // The camera always looks at Pos, the point it orbits.
             Target = Pos;
@@ -79,7 +79,7 @@ namespace SyvaTo
 
             // The view is built before this frame's key handling, so key input shows up on the
             // next frame.
-            View = Matrix.CreateLookAt(Position, Target, cameraOriginalTarget);
+            View = Matrix.CreateLookAt(Position, Target, cameraUpVector);
             Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, Engine.AspectRatio,
                       1, 500);
 
