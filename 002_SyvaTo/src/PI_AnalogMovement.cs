@@ -11,27 +11,27 @@ namespace SyvaTo
     /// </summary>
     public class PI_AnalogMovement : Input
     {
-        protected PhysicActor PhysicsObject;
+        protected PhysicActor Actor;
         Vector3 ModelDirection;
         GameScreen Parent;
 
         public PI_AnalogMovement(PhysicActor Object,GameScreen Parent)
         {
             this.Parent = Parent;
-            this.PhysicsObject = Object;
+            this.Actor = Object;
         }
 
         public override void Update()
         {
             // Facing vector from yaw with speed 10; yaw 0 gives (0, 0, -10), forward along
             // negative Z.
-            ModelDirection.X = -(float)Math.Sin(PhysicsObject.RotationVector.Y) * 10f;
-            ModelDirection.Z = -(float)Math.Cos(PhysicsObject.RotationVector.Y) * 10f;
+            ModelDirection.X = -(float)Math.Sin(Actor.RotationVector.Y) * 10f;
+            ModelDirection.Z = -(float)Math.Cos(Actor.RotationVector.Y) * 10f;
 
             PlayerIndex index;
             Vector3 rightDir = new Vector3(1, 0, 0);
 
-            rightDir = Vector3.Transform(rightDir, PhysicsObject.Rotation);
+            rightDir = Vector3.Transform(rightDir, Actor.Rotation);
             
 
 
@@ -39,25 +39,25 @@ namespace SyvaTo
             Vector2 AnalogMovement = Engine.Input.CurrentGamePadStates[0].ThumbSticks.Left;
             // Horizontal velocity is cleared each frame so movement stops as soon as the stick is
             // released.
-            PhysicsObject.PhysicsObject.Body.Velocity = new Vector3(0, PhysicsObject.PhysicsObject.Body.Velocity.Y, 0);
+            Actor.PhysicsObject.Body.Velocity = new Vector3(0, Actor.PhysicsObject.Body.Velocity.Y, 0);
             if (Engine.Input.CurrentGamePadStates[0].ThumbSticks.Left.Y > 0)
             {
                 // Forward and back add the facing vector to the kept Y velocity; strafing at 8 is
                 // then added on top.
-                PhysicsObject.PhysicsObject.Body.Velocity += (ModelDirection);
+                Actor.PhysicsObject.Body.Velocity += (ModelDirection);
             }
             if (Engine.Input.CurrentGamePadStates[0].ThumbSticks.Left.Y < 0)
             {
-                PhysicsObject.PhysicsObject.Body.Velocity -= (ModelDirection);
+                Actor.PhysicsObject.Body.Velocity -= (ModelDirection);
             }
             if (Engine.Input.CurrentGamePadStates[0].ThumbSticks.Left.X > 0)
             {
                 
-                PhysicsObject.PhysicsObject.Body.Velocity += rightDir * 8;
+                Actor.PhysicsObject.Body.Velocity += rightDir * 8;
             }
             if (Engine.Input.CurrentGamePadStates[0].ThumbSticks.Left.X < 0)
             {
-                PhysicsObject.PhysicsObject.Body.Velocity -= rightDir * 8;
+                Actor.PhysicsObject.Body.Velocity -= rightDir * 8;
             }
             if (Engine.Input.IsAnyNewButtonPress(Buttons.RightTrigger, out index))
             {
@@ -66,8 +66,8 @@ namespace SyvaTo
 
             // Right stick X turns yaw at a tenth per frame and Y turns pitch at a fourteenth, so
             // turn speed depends on the frame rate.
-            PhysicsObject.RotationVector.Y -= Engine.Input.CurrentGamePadStates[0].ThumbSticks.Right.X / 10;
-            PhysicsObject.RotationVector.X += Engine.Input.CurrentGamePadStates[0].ThumbSticks.Right.Y / 14;
+            Actor.RotationVector.Y -= Engine.Input.CurrentGamePadStates[0].ThumbSticks.Right.X / 10;
+            Actor.RotationVector.X += Engine.Input.CurrentGamePadStates[0].ThumbSticks.Right.Y / 14;
 
           
 
@@ -83,7 +83,7 @@ namespace SyvaTo
 
             
             // The shot is created with speed 100 along the model's facing, from the body position.
-            ShotActor ar = new ShotActor(100f, PhysicsObject.PhysicsObject.Position, ModelDirection ,PhysicsObject.Rotation,Parent);
+            ShotActor ar = new ShotActor(100f, Actor.PhysicsObject.Position, ModelDirection ,Actor.Rotation,Parent);
         }
 
     }
