@@ -115,8 +115,7 @@ namespace SyvaTo
             Random Random = new Random();
             
             i++;
-            string am = "Game" + Random.Next(-999999, 999999) + i;
-            return am;
+            return "Game" + Random.Next(-999999, 999999) + i;
         }
 
         public override string ToString()

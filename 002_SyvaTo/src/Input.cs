@@ -42,8 +42,7 @@ namespace SyvaTo
         public bool UpdateR = true;
 
         public Matrix Vector3toMatrix(Vector3 value){
-            Matrix vector = Matrix.CreateFromYawPitchRoll(value.Y, value.X, value.Z);
-            return vector;
+            return Matrix.CreateFromYawPitchRoll(value.Y, value.X, value.Z);
         }
         /// <summary>
         /// Constructor

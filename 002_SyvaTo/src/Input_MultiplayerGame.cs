@@ -18,8 +18,7 @@ namespace SyvaTo
 
         public Matrix Vector3toMatrix(Vector3 value)
         {
-            Matrix Result = Matrix.CreateFromYawPitchRoll(value.Y, value.X, value.Z);
-            return Result;
+            return Matrix.CreateFromYawPitchRoll(value.Y, value.X, value.Z);
         }
 
         public bool UpdateR = true;

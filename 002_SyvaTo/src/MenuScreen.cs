@@ -190,8 +190,7 @@ namespace SyvaTo
             // own deserialization.
             this.MenuEntries = new List<MenuEntry>();
             Type t = Type.GetType(this.Data.GetData<String>("MenuScreen.Sprite"));
-            Sprite sp = (Sprite)Activator.CreateInstance(t);
-            this.Sprite = sp;
+            this.Sprite = (Sprite)Activator.CreateInstance(t);
             this.Sprite.DeserializeData(this.Data, "MenuScreen");
             // Load only registers the title with the cursor, because MenuEntries is still empty at
             // this point.

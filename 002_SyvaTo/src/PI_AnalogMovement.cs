@@ -36,7 +36,6 @@ namespace SyvaTo
 
 
             // Always reads the first gamepad's state, whatever player is controlled.
-            Vector2 AnalogMovement = Engine.Input.CurrentGamePadStates[0].ThumbSticks.Left;
             // Horizontal velocity is cleared each frame so movement stops as soon as the stick is
             // released.
             Actor.PhysicsObject.Body.Velocity = new Vector3(0, Actor.PhysicsObject.Body.Velocity.Y, 0);
@@ -83,7 +82,7 @@ namespace SyvaTo
 
             
             // The shot is created with speed 100 along the model's facing, from the body position.
-            ShotActor ar = new ShotActor(100f, Actor.PhysicsObject.Position, ModelDirection ,Actor.Rotation,Parent);
+            new ShotActor(100f, Actor.PhysicsObject.Position, ModelDirection ,Actor.Rotation,Parent);
         }
 
     }

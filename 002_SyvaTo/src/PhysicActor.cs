@@ -141,8 +141,7 @@ namespace SyvaTo
             // Type.GetType with a bare type name only resolves types in this assembly or mscorlib.
             Type t = Type.GetType(this.Data.GetData<String>("PhysicActor.PhysicsObject"));
             // The saved physics type needs a public parameterless constructor.
-            PhysicsObject ph = (PhysicsObject)Activator.CreateInstance(t);
-            this.PhysicsObject = ph;
+            this.PhysicsObject = (PhysicsObject)Activator.CreateInstance(t);
             this.PhysicsObject.DeserializeData(this.Data, "PhysicActor");
         }
     }

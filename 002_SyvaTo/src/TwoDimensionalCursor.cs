@@ -178,12 +178,7 @@ namespace SyvaTo
                 // 1.57 rad (about 90°).
                 SelectedSprite.Rotation = Vec2.X/100;
 
-                float Temp;
-
-                Temp = Vec2.X/100;
-                float Temp2 = MathHelper.ToDegrees(Temp);
-
-                Engine.DrawString(Engine.FontKootenay, "Rotation: " + Temp2.ToString(), new Vector2(10, 10), Color.White, 0, 1, false);
+                Engine.DrawString(Engine.FontKootenay, "Rotation: " + MathHelper.ToDegrees(Vec2.X/100).ToString(), new Vector2(10, 10), Color.White, 0, 1, false);
 
                 if (MouseState.LeftButton == ButtonState.Released)
                 {
@@ -199,11 +194,8 @@ namespace SyvaTo
                 // 100 px to the right of the anchor gives a scale of 1.0; left of the anchor gives
                 // a negative scale.
                 SelectedSprite.Scale = Vec2.X/100;
-                float Temp;
 
-                Temp = Vec2.X / 100;
-
-                Engine.DrawString(Engine.FontKootenay, "Scale: " + Temp.ToString(), new Vector2(10, 10), Color.White, 0, 1, false);
+                Engine.DrawString(Engine.FontKootenay, "Scale: " + (Vec2.X / 100).ToString(), new Vector2(10, 10), Color.White, 0, 1, false);
 
                 if (MouseState.LeftButton == ButtonState.Released)
                 {
