@@ -185,8 +185,8 @@ namespace SyvaTo
         /// </summary>
         Ray RayTo(int x, int y)
         {
-            Vector3 near = new Vector3((float)x, (float)y, 0f);
-            Vector3 far = new Vector3((float)x, (float)y, 1f);
+            Vector3 near = new Vector3(x, y, 0f);
+            Vector3 far = new Vector3(x, y, 1f);
 
             Camera Camera = Engine.Services.GetService<Camera>();
             Matrix Matrix = Matrix.Identity;
@@ -205,8 +205,8 @@ namespace SyvaTo
         /// </summary>
         Vector3 RayToVector(int x, int y)
         {
-            Vector3 near = new Vector3((float)x, (float)y, 0f);
-            Vector3 far = new Vector3((float)x, (float)y, 1f);
+            Vector3 near = new Vector3(x, y, 0f);
+            Vector3 far = new Vector3(x, y, 1f);
 
             Camera Camera = Engine.Services.GetService<Camera>();
             Matrix Matrix = Matrix.Identity;
