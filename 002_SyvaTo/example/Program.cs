@@ -1,4 +1,4 @@
-// Example for the SyvaTo engine library: one scene that reaches the library's jobs.
+// Example for the SyvaTo engine library: one scene that reaches the library's parts.
 // At start a Script builds the screen "Scene" (physics, side camera, background colour), saves it
 // and runs a line that fails; then bone players, a fading sprite, the editor tools, a pad-driven
 // actor and a menu join it. Keys: Up/Down/Enter (pad: DPad or left stick, A) work the menu; the
