@@ -1,5 +1,5 @@
-// Tests of the engine library 002_SyvaTo, one per job, each through its example program
-// (002_SyvaTo/example): Main runs with an input and the printed screen is checked. Some set the
+// Tests of the engine library SyvaTo, one per job, each through its example program
+// (SyvaTo/example): Main runs with an input and the printed screen is checked. Some set the
 // scene up between input lines, or look at the engine's screens after the run.
 using System;
 using System.Collections.Generic;
