@@ -1,4 +1,4 @@
-// Tests of the racing game 003_IxvoRio: its jobs run through the program (Main with an input, the
+// Tests of the racing game IxvoRio: its jobs run through the program (Main with an input, the
 // printed screen), and the rules they rest on (lap counting, lap times, items) through its classes.
 using System;
 using System.IO;
