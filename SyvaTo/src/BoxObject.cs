@@ -58,7 +58,7 @@ namespace SyvaTo
                 SideLengths), 1, PhysicsMaterial);
         }
 
-        public override void SerializeData(Serialize.SerializeData Data,string Parent)
+        public override void SerializeData(SerializeData Data,string Parent)
         {
             base.SerializeData(Data, Parent);
             // Key names must match the ones read in DeserializeData exactly, spelling included, or
@@ -69,7 +69,7 @@ namespace SyvaTo
             Data.AddData(Parent + "." + "BoxObject.Rotation", Rotation);
         }
 
-        public override void DeserializeData(Serialize.SerializeData Data,string Parent)
+        public override void DeserializeData(SerializeData Data,string Parent)
         {
             base.DeserializeData(Data, Parent);
             // The body is created before the skin and the transforms are restored, because

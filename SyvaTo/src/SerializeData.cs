@@ -1,6 +1,3 @@
-// Some files name the scene data Serialize.SerializeData and Serialize.Data: the same SyvaTo types.
-global using Serialize = SyvaTo;
-
 using System;
 using System.Collections.ObjectModel;
 

@@ -20,7 +20,7 @@ namespace SyvaTo
         public static bool Finished = false;
         public static bool Editor = false;
 
-        public static List<Serialize.SerializeData> Infos = new List<Serialize.SerializeData>();
+        public static List<SerializeData> Infos = new List<SerializeData>();
 
         public static void Save(string FileName)
         {
@@ -47,9 +47,9 @@ namespace SyvaTo
                         }
                     }
 
-                    foreach (Serialize.SerializeData item in Infos)
+                    foreach (SerializeData item in Infos)
                     {
-                        foreach (Serialize.Data item2 in item.Data)
+                        foreach (Data item2 in item.Data)
                         {
                             item2.TestData();
                         }
@@ -69,7 +69,7 @@ namespace SyvaTo
 
             using (FileStream s = new FileStream(FileName, FileMode.Create))
             {
-                XmlSerializer S = new XmlSerializer(typeof(List<Serialize.SerializeData>));
+                XmlSerializer S = new XmlSerializer(typeof(List<SerializeData>));
 
                 S.Serialize(s, Infos);
                 s.Flush();
@@ -82,11 +82,11 @@ namespace SyvaTo
         {
             Finished = false;
             Infos.Clear();
-            List<Serialize.SerializeData> Ergebnis;
+            List<SerializeData> Ergebnis;
             using (FileStream stream = new FileStream(FileName, FileMode.Open, FileAccess.Read))
             {
-                XmlSerializer S = new XmlSerializer(typeof(List<Serialize.SerializeData>));
-                Ergebnis = (List<Serialize.SerializeData>)S.Deserialize(stream);
+                XmlSerializer S = new XmlSerializer(typeof(List<SerializeData>));
+                Ergebnis = (List<SerializeData>)S.Deserialize(stream);
 
             }
             Infos = Ergebnis;
